@@ -1,0 +1,75 @@
+using System;
+using System.Data.Common;
+using System.Data.Entity;
+using System.Data.Entity.Core.EntityClient;
+using System.Data.Entity.Core.Metadata.Edm;
+using System.Data.Entity.Core.Objects;
+using System.Data.Entity.ModelConfiguration.Conventions;
+using System.Linq;
+
+namespace DBModel
+{
+    /// <summary>
+    /// 資料模型: ObjectContext over the tables of schema.sql. The mapping is built code-first from
+    /// the entity classes of this namespace (one ObjectSet property each), once per application.
+    /// </summary>
+    public partial class NORVIREXEntities : ObjectContext
+    {
+        private static MetadataWorkspace _workspace;
+        private static readonly object _workspaceLock = new object();
+
+        /// <summary>
+        /// Uses the "NORVIREXEntities" connection string of the configuration.
+        /// </summary>
+        public NORVIREXEntities()
+            : this(MyLibrary.ConfigExt.GetConnectionString("NORVIREXEntities"))
+        {
+        }
+
+        /// <summary>
+        /// connectionString is in Entity Framework's form: provider=...;provider connection string="..."
+        /// (a metadata= part, as an .edmx site has it, is not needed and is ignored).
+        /// </summary>
+        public NORVIREXEntities(string connectionString)
+            : base(CreateConnection(connectionString), true)
+        {
+            DefaultContainerName = _workspace.GetItems<EntityContainer>(DataSpace.CSpace).Single().Name;
+        }
+
+        private static EntityConnection CreateConnection(string connectionString)
+        {
+            var builder = new EntityConnectionStringBuilder(connectionString);
+            DbConnection storeConnection = DbProviderFactories.GetFactory(builder.Provider).CreateConnection();
+            storeConnection.ConnectionString = builder.ProviderConnectionString;
+            lock (_workspaceLock)
+            {
+                if (_workspace == null)
+                {
+                    var modelBuilder = new DbModelBuilder();
+                    modelBuilder.Conventions.Remove<PluralizingTableNameConvention>();
+                    modelBuilder.Conventions.Remove<StoreGeneratedIdentityKeyConvention>();
+                    foreach (var set in typeof(NORVIREXEntities).GetProperties()
+                        .Where(p => p.PropertyType.IsGenericType && p.PropertyType.GetGenericTypeDefinition() == typeof(ObjectSet<>)))
+                    {
+                        modelBuilder.RegisterEntityType(set.PropertyType.GetGenericArguments()[0]);
+                    }
+                    using (var context = modelBuilder.Build(storeConnection).Compile().CreateObjectContext<ObjectContext>(storeConnection))
+                    {
+                        _workspace = context.MetadataWorkspace;
+                    }
+                }
+            }
+            return new EntityConnection(_workspace, storeConnection, true);
+        }
+
+        public ObjectSet<actMain> actMain { get { return CreateObjectSet<actMain>(); } }
+        public ObjectSet<fileDetail> fileDetail { get { return CreateObjectSet<fileDetail>(); } }
+        public ObjectSet<sysBaseUser> sysBaseUser { get { return CreateObjectSet<sysBaseUser>(); } }
+        public ObjectSet<tsbCity> tsbCity { get { return CreateObjectSet<tsbCity>(); } }
+        public ObjectSet<tsbCityArea> tsbCityArea { get { return CreateObjectSet<tsbCityArea>(); } }
+        public ObjectSet<tsbOpenEstimateSetting> tsbOpenEstimateSetting { get { return CreateObjectSet<tsbOpenEstimateSetting>(); } }
+        public ObjectSet<tsbPayeeProperty> tsbPayeeProperty { get { return CreateObjectSet<tsbPayeeProperty>(); } }
+        public ObjectSet<tsbPayeeRole> tsbPayeeRole { get { return CreateObjectSet<tsbPayeeRole>(); } }
+        public ObjectSet<tsbPrePay> tsbPrePay { get { return CreateObjectSet<tsbPrePay>(); } }
+    }
+}
