@@ -1,8 +1,7 @@
 using System.Collections.Generic;
 using System.Linq;
-using System.Data.Objects;
+using System.Data.Entity.Core.Objects;
 using DBModel;
-using ComObject;
 
 namespace ShareTable.DAO
 {

@@ -5,7 +5,7 @@ using System.Web;
 using DBModel;
 using System.ComponentModel;
 using System.Data;
-using System.Data.Objects;
+using System.Data.Entity.Core.Objects;
 using shareFunction01;
 
 namespace ShareTable.DAO

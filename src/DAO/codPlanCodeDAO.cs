@@ -1,10 +1,8 @@
 using System.Collections.Generic;
 using System.Linq;
 using System.Data.SqlClient;
-using System.Data.Objects;
+using System.Data.Entity.Core.Objects;
 using DBModel;
-using ComObject;
-using DataEntity;
 
 namespace ShareTable.DAO
 {
@@ -74,7 +72,7 @@ namespace ShareTable.DAO
                                               plnPlanName = "["+d.plnPlanCode+"] "+d.plnPlanName,
                                               plnLevelEnd = d.plnLevelEnd.Value,
                                               plnLevel    = d.plnLevel.Value
-                                          }) as System.Data.Objects.ObjectQuery<codPlanCodeDAO.codPlanCodeView>;
+                                          }) as System.Data.Entity.Core.Objects.ObjectQuery<codPlanCodeDAO.codPlanCodeView>;
             
             // The cast to ObjectQuery is needed for ToTraceString; it would be null if the query
             // were not an Entity Framework object query.

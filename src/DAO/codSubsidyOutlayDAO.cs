@@ -6,7 +6,7 @@ using DBModel;
 namespace ShareTable.DAO
 {
     [System.ComponentModel.DataObject(true)]
-    public class codSubsidyOutlayDAO : ShareTable.BaseDAO
+    public class codSubsidyOutlayDAO : ShareTable.DAO.BaseDAO
     {
         #region CRUD
 
@@ -38,7 +38,7 @@ namespace ShareTable.DAO
                                              });
             // Cast to ObjectQuery only so the generated SQL can be logged; the query still runs
             // later, when the caller enumerates it.
-            WriteSqlLog(((System.Data.Objects.ObjectQuery)(q)).ToTraceString(), ((System.Data.Objects.ObjectQuery)(q)));
+            WriteSqlLog(((System.Data.Entity.Core.Objects.ObjectQuery)(q)).ToTraceString(), ((System.Data.Entity.Core.Objects.ObjectQuery)(q)));
             return q;
         }
 

@@ -2,10 +2,9 @@ using System.Collections.Generic;
 using System.Data.SqlClient;
 using System.Linq;
 using System.Web;
-using System.Data.Objects;
+using System.Data.Entity.Core.Objects;
 using System.ComponentModel;
 using DBModel;
-using System.Data.Objects.SqlClient;
 
 namespace ShareTable.DAO
 {

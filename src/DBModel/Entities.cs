@@ -13,6 +13,110 @@ namespace DBModel
         [Key, Column(Order = 0)] public short acmYear { get; set; }
         [Key, Column(Order = 1)] public int acmNo { get; set; }
     }
+
+    public class actPlanApproval
+    {
+        [Key, Column(Order = 0)] public short acmYear { get; set; }
+        [Key, Column(Order = 1)] public int plnTrlAppCode { get; set; }
+        public short? codCodeVer { get; set; }
+        public string plnTrlPlanCode { get; set; }
+    }
+    #endregion
+
+    #region 代碼
+    public class codActKidOutlayCode
+    {
+        [Key, Column(Order = 0)] public string acmKidNum { get; set; }
+        [Key, Column(Order = 1)] public string acvOutlayCode { get; set; }
+        [Key, Column(Order = 2)] public short acvOutlayYear { get; set; }
+        [Key, Column(Order = 3)] public string SubKid { get; set; }
+    }
+
+    public class codActPayeeKind
+    {
+        [Key] public string pekCode { get; set; }
+        public short pekLevel { get; set; }
+    }
+
+    public class codDepartName
+    {
+        [Key] public string dptCode { get; set; }
+        public string dptName { get; set; }
+        public string dptStopFlag { get; set; }
+    }
+
+    public class codDepBiz
+    {
+        [Key, Column(Order = 0)] public short codCodeVer { get; set; }
+        [Key, Column(Order = 1)] public string dpzBizCode { get; set; }
+        [Key, Column(Order = 2)] public string dpzDepCode { get; set; }
+    }
+
+    public class codOutlayCode
+    {
+        [Key, Column(Order = 0)] public short codCodeVer { get; set; }
+        [Key, Column(Order = 1)] public string oulOutlayCode { get; set; }
+        public string oulOutlayName { get; set; }
+        public string oulStopFlag { get; set; }
+        public short? oulLevel { get; set; }
+        public short? oulLevelEnd { get; set; }
+    }
+
+    public class codPlanCode
+    {
+        [Key, Column(Order = 0)] public short codCodeVer { get; set; }
+        [Key, Column(Order = 1)] public string plnPlanCode { get; set; }
+        public string plnPlanName { get; set; }
+        public string plnStopFlag { get; set; }
+        public short? plnLevel { get; set; }
+        public short? plnLevelEnd { get; set; }
+    }
+
+    public class codRankName
+    {
+        [Key] public string rnkCode { get; set; }
+    }
+
+    public class codSubsidyCatName
+    {
+        [Key, Column(Order = 0)] public short codCodeVer { get; set; }
+        [Key, Column(Order = 1)] public string SubCatCode { get; set; }
+        public string SubCatName { get; set; }
+    }
+
+    public class codSubsidyOutlay
+    {
+        [Key, Column(Order = 0)] public short codCodeVer { get; set; }
+        [Key, Column(Order = 1)] public string SubCatCode { get; set; }
+        [Key, Column(Order = 2)] public string OutlayCode { get; set; }
+    }
+
+    public class codTrlKind
+    {
+        [Key] public string codTrlKindCode { get; set; }
+    }
+
+    public class codTrlMember
+    {
+        [Key, Column(Order = 0)] public short acmYear { get; set; }
+        [Key, Column(Order = 1)] public int plnTrlAppCode { get; set; }
+        [Key, Column(Order = 2)] public int ctmNo { get; set; }
+        public string ctmDelegateFlag { get; set; }
+        public string ctmPayUnitNo { get; set; }
+        public string ctmPayUnitName { get; set; }
+        public string ctmPayUserNo { get; set; }
+        public string ctmPayUserName { get; set; }
+        public string ctmUnitName { get; set; }
+        public string ctmUserName { get; set; }
+        public string ctmUserTitle { get; set; }
+    }
+
+    public class codTrlPlanCode
+    {
+        [Key, Column(Order = 0)] public short codCodeVer { get; set; }
+        [Key, Column(Order = 1)] public string plnTrlPlanCode { get; set; }
+        public string plnTrlKind { get; set; }
+    }
     #endregion
 
     #region 系統
@@ -26,6 +130,24 @@ namespace DBModel
     {
         [Key] public int PK_usrNo { get; set; }
         public string usrAlias { get; set; }
+    }
+
+    public class sysGroupData
+    {
+        [Key, Column(Order = 0)] public short PK_grpNo { get; set; }
+        [Key, Column(Order = 1)] public string PK_mnuNo { get; set; }
+    }
+
+    public class sysMenuBase
+    {
+        [Key] public string PK_MnuNo { get; set; }
+        public string mnuMode { get; set; }
+    }
+
+    public class sysUserPower
+    {
+        [Key, Column(Order = 0)] public short PK_usrNo { get; set; }
+        [Key, Column(Order = 1)] public short PK_grpNo { get; set; }
     }
     #endregion
 

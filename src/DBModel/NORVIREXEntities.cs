@@ -63,8 +63,24 @@ namespace DBModel
         }
 
         public ObjectSet<actMain> actMain { get { return CreateObjectSet<actMain>(); } }
+        public ObjectSet<actPlanApproval> actPlanApproval { get { return CreateObjectSet<actPlanApproval>(); } }
+        public ObjectSet<codActKidOutlayCode> codActKidOutlayCode { get { return CreateObjectSet<codActKidOutlayCode>(); } }
+        public ObjectSet<codActPayeeKind> codActPayeeKind { get { return CreateObjectSet<codActPayeeKind>(); } }
+        public ObjectSet<codDepartName> codDepartName { get { return CreateObjectSet<codDepartName>(); } }
+        public ObjectSet<codDepBiz> codDepBiz { get { return CreateObjectSet<codDepBiz>(); } }
+        public ObjectSet<codOutlayCode> codOutlayCode { get { return CreateObjectSet<codOutlayCode>(); } }
+        public ObjectSet<codPlanCode> codPlanCode { get { return CreateObjectSet<codPlanCode>(); } }
+        public ObjectSet<codRankName> codRankName { get { return CreateObjectSet<codRankName>(); } }
+        public ObjectSet<codSubsidyCatName> codSubsidyCatName { get { return CreateObjectSet<codSubsidyCatName>(); } }
+        public ObjectSet<codSubsidyOutlay> codSubsidyOutlay { get { return CreateObjectSet<codSubsidyOutlay>(); } }
+        public ObjectSet<codTrlKind> codTrlKind { get { return CreateObjectSet<codTrlKind>(); } }
+        public ObjectSet<codTrlMember> codTrlMember { get { return CreateObjectSet<codTrlMember>(); } }
+        public ObjectSet<codTrlPlanCode> codTrlPlanCode { get { return CreateObjectSet<codTrlPlanCode>(); } }
         public ObjectSet<fileDetail> fileDetail { get { return CreateObjectSet<fileDetail>(); } }
         public ObjectSet<sysBaseUser> sysBaseUser { get { return CreateObjectSet<sysBaseUser>(); } }
+        public ObjectSet<sysGroupData> sysGroupData { get { return CreateObjectSet<sysGroupData>(); } }
+        public ObjectSet<sysMenuBase> sysMenuBase { get { return CreateObjectSet<sysMenuBase>(); } }
+        public ObjectSet<sysUserPower> sysUserPower { get { return CreateObjectSet<sysUserPower>(); } }
         public ObjectSet<tsbCity> tsbCity { get { return CreateObjectSet<tsbCity>(); } }
         public ObjectSet<tsbCityArea> tsbCityArea { get { return CreateObjectSet<tsbCityArea>(); } }
         public ObjectSet<tsbOpenEstimateSetting> tsbOpenEstimateSetting { get { return CreateObjectSet<tsbOpenEstimateSetting>(); } }
