@@ -1,6 +1,5 @@
 using System;
 using System.Linq;
-using ComObject;
 using DBModel;
 
 namespace ShareTable.DAO

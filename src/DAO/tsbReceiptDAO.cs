@@ -2,10 +2,8 @@ using System;
 using System.Data.SqlClient;
 using System.Linq;
 using System.Collections.Generic;
-using System.Data.Objects;
+using System.Data.Entity.Core.Objects;
 using DBModel;
-using ComObject;
-using DataEntity;
 
 namespace ShareTable.DAO
 {

@@ -52,18 +52,19 @@ tsbRptInputDataModel.tsbDecideSeq == tsbDecideSeq
 
         public virtual void Update(tsbRptInputDataM newModel)
         {
-            // Update changes no property itself; it edits newModel, and a null oldModel throws.
+            // Each value that newModel sets (not zero or empty) and that differs is copied onto the
+            // tracked row, which the next Save writes; a null oldModel throws.
             tsbRptInputDataM oldModel = getData(newModel.tsbYear, newModel.tsbApplyNo, newModel.tsbApplySeq, newModel.tsbDecideNo, newModel.tsbDecideSeq);
 
             //不能修改主key,避免有的欄位為null時,被塞到預設值
-if (newModel.tsbOtherNumTot != decimal.Zero && newModel.tsbOtherNumTot != oldModel.tsbOtherNumTot) newModel.tsbOtherNumTot = oldModel.tsbOtherNumTot;
-if (newModel.tsbSelfNum != decimal.Zero && newModel.tsbSelfNum != oldModel.tsbSelfNum) newModel.tsbSelfNum = oldModel.tsbSelfNum;
-if (newModel.tsbPeriodStart != default(DateTime) && newModel.tsbPeriodStart != oldModel.tsbPeriodStart) newModel.tsbPeriodStart = oldModel.tsbPeriodStart;
-if (newModel.tsbPeriodEnd != default(DateTime) && newModel.tsbPeriodEnd != oldModel.tsbPeriodEnd) newModel.tsbPeriodEnd = oldModel.tsbPeriodEnd;
-if (newModel.tsbExpFinishDate != default(DateTime) && newModel.tsbExpFinishDate != oldModel.tsbExpFinishDate) newModel.tsbExpFinishDate = oldModel.tsbExpFinishDate;
-if (newModel.tsbRealFinishDate != default(DateTime) && newModel.tsbRealFinishDate != oldModel.tsbRealFinishDate) newModel.tsbRealFinishDate = oldModel.tsbRealFinishDate;
-if (newModel.tsbStartDate != default(DateTime) && newModel.tsbStartDate != oldModel.tsbStartDate) newModel.tsbStartDate = oldModel.tsbStartDate;
-if (newModel.tsbEndDate != default(DateTime) && newModel.tsbEndDate != oldModel.tsbEndDate) newModel.tsbEndDate = oldModel.tsbEndDate;
+if (newModel.tsbOtherNumTot != decimal.Zero && newModel.tsbOtherNumTot != oldModel.tsbOtherNumTot) oldModel.tsbOtherNumTot = newModel.tsbOtherNumTot;
+if (newModel.tsbSelfNum != decimal.Zero && newModel.tsbSelfNum != oldModel.tsbSelfNum) oldModel.tsbSelfNum = newModel.tsbSelfNum;
+if (newModel.tsbPeriodStart != default(DateTime) && newModel.tsbPeriodStart != oldModel.tsbPeriodStart) oldModel.tsbPeriodStart = newModel.tsbPeriodStart;
+if (newModel.tsbPeriodEnd != default(DateTime) && newModel.tsbPeriodEnd != oldModel.tsbPeriodEnd) oldModel.tsbPeriodEnd = newModel.tsbPeriodEnd;
+if (newModel.tsbExpFinishDate != default(DateTime) && newModel.tsbExpFinishDate != oldModel.tsbExpFinishDate) oldModel.tsbExpFinishDate = newModel.tsbExpFinishDate;
+if (newModel.tsbRealFinishDate != default(DateTime) && newModel.tsbRealFinishDate != oldModel.tsbRealFinishDate) oldModel.tsbRealFinishDate = newModel.tsbRealFinishDate;
+if (newModel.tsbStartDate != default(DateTime) && newModel.tsbStartDate != oldModel.tsbStartDate) oldModel.tsbStartDate = newModel.tsbStartDate;
+if (newModel.tsbEndDate != default(DateTime) && newModel.tsbEndDate != oldModel.tsbEndDate) oldModel.tsbEndDate = newModel.tsbEndDate;
 
         }
         

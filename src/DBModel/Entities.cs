@@ -189,5 +189,172 @@ namespace DBModel
         [Key, Column(Order = 3)] public int tsbPrePayYear { get; set; }
         [Key, Column(Order = 4)] public int tsbPrePayNo { get; set; }
     }
+
+    public class tsbApply
+    {
+        [Key, Column(Order = 0)] public short tsbYear { get; set; }
+        [Key, Column(Order = 1)] public int tsbApplyNo { get; set; }
+        public short tsbBgtYear { get; set; }
+        public string tsbApplyWordNum { get; set; }
+        public string IsInterest { get; set; }
+    }
+
+    public class tsbApplyDtl
+    {
+        [Key, Column(Order = 0)] public short tsbYear { get; set; }
+        [Key, Column(Order = 1)] public int tsbApplyNo { get; set; }
+        [Key, Column(Order = 2)] public int tsbApplySeq { get; set; }
+    }
+
+    public class tsbDecide
+    {
+        [Key, Column(Order = 0)] public short tsbYear { get; set; }
+        [Key, Column(Order = 1)] public int tsbApplyNo { get; set; }
+        [Key, Column(Order = 2)] public int tsbDecideNo { get; set; }
+    }
+
+    public class tsbDecideDtl
+    {
+        [Key, Column(Order = 0)] public short tsbYear { get; set; }
+        [Key, Column(Order = 1)] public int tsbApplyNo { get; set; }
+        [Key, Column(Order = 2)] public int tsbApplySeq { get; set; }
+        [Key, Column(Order = 3)] public int tsbDecideNo { get; set; }
+        [Key, Column(Order = 4)] public short tsbDecideSeq { get; set; }
+        public decimal? tsbMoney { get; set; }
+    }
+
+    public class tsbEstimate
+    {
+        [Key, Column(Order = 0)] public short tsbYear { get; set; }
+        [Key, Column(Order = 1)] public int tsbApplyNo { get; set; }
+        [Key, Column(Order = 2)] public int tsbApplySeq { get; set; }
+        [Key, Column(Order = 3)] public int tsbDecideNo { get; set; }
+        [Key, Column(Order = 4)] public short tsbDecideSeq { get; set; }
+        [Key, Column(Order = 5)] public int tsbEstimateNo { get; set; }
+        public string tsbEstimateType { get; set; }
+    }
+
+    public class tsbMemo
+    {
+        [Key, Column(Order = 0)] public short tsbYear { get; set; }
+        [Key, Column(Order = 1)] public int tsbMemoNo { get; set; }
+        public string tsbType { get; set; }
+        public string tsbAliasNo { get; set; }
+    }
+
+    public class tsbPay
+    {
+        [Key, Column(Order = 0)] public short tsbYear { get; set; }
+        [Key, Column(Order = 1)] public int tsbApplyNo { get; set; }
+        [Key, Column(Order = 2)] public int tsbDecideNo { get; set; }
+        [Key, Column(Order = 3)] public int tsbPayYear { get; set; }
+        [Key, Column(Order = 4)] public int tsbPayNo { get; set; }
+        public string tsbPassFlag { get; set; }
+        public string tsbPassUser { get; set; }
+        public DateTime? tsbPassDTime { get; set; }
+    }
+
+    public class tsbPayDtl
+    {
+        [Key, Column(Order = 0)] public short tsbYear { get; set; }
+        [Key, Column(Order = 1)] public int tsbApplyNo { get; set; }
+        [Key, Column(Order = 2)] public int tsbApplySeq { get; set; }
+        [Key, Column(Order = 3)] public int tsbDecideNo { get; set; }
+        [Key, Column(Order = 4)] public short tsbDecideSeq { get; set; }
+        [Key, Column(Order = 5)] public int tsbPayYear { get; set; }
+        [Key, Column(Order = 6)] public int tsbPayNo { get; set; }
+        public decimal? tsbMoney { get; set; }
+        public decimal? tsbFee { get; set; }
+    }
+
+    public class tsbPayee
+    {
+        [Key] public string tsbPayeeNo { get; set; }
+        public string tsbPayeeName { get; set; }
+        public string tsbPayeeKind { get; set; }
+        public string StopFlag { get; set; }
+    }
+
+    public class tsbPayOffset
+    {
+        [Key, Column(Order = 0)] public short tsbYear { get; set; }
+        [Key, Column(Order = 1)] public int tsbApplyNo { get; set; }
+        [Key, Column(Order = 2)] public int tsbApplySeq { get; set; }
+        [Key, Column(Order = 3)] public int tsbDecideNo { get; set; }
+        [Key, Column(Order = 4)] public short tsbDecideSeq { get; set; }
+        [Key, Column(Order = 5)] public int tsbEstimateNo { get; set; }
+        [Key, Column(Order = 6)] public int tsbPrePayYear { get; set; }
+        [Key, Column(Order = 7)] public int tsbPrePayNo { get; set; }
+        [Key, Column(Order = 8)] public int tsbPayYear { get; set; }
+        [Key, Column(Order = 9)] public int tsbPayNo { get; set; }
+        public int tsbApplyNoEst { get; set; }
+        public int tsbApplySeqEst { get; set; }
+        public int tsbDecideNoEst { get; set; }
+        public short tsbDecideSeqEst { get; set; }
+    }
+
+    public class tsbPrePayDtl
+    {
+        [Key, Column(Order = 0)] public short tsbYear { get; set; }
+        [Key, Column(Order = 1)] public int tsbApplyNo { get; set; }
+        [Key, Column(Order = 2)] public int tsbApplySeq { get; set; }
+        [Key, Column(Order = 3)] public int tsbDecideNo { get; set; }
+        [Key, Column(Order = 4)] public short tsbDecideSeq { get; set; }
+        [Key, Column(Order = 5)] public int tsbPrePayYear { get; set; }
+        [Key, Column(Order = 6)] public int tsbPrePayNo { get; set; }
+    }
+
+    public class tsbReceipt
+    {
+        [Key, Column(Order = 0)] public short tsbYear { get; set; }
+        [Key, Column(Order = 1)] public int tsbApplyNo { get; set; }
+        [Key, Column(Order = 2)] public int tsbApplySeq { get; set; }
+        [Key, Column(Order = 3)] public int tsbDecideNo { get; set; }
+        [Key, Column(Order = 4)] public short tsbDecideSeq { get; set; }
+        [Key, Column(Order = 5)] public short tsbPrePayYear { get; set; }
+        [Key, Column(Order = 6)] public int tsbPrePayNo { get; set; }
+        [Key, Column(Order = 7)] public short tsbPayYear { get; set; }
+        [Key, Column(Order = 8)] public int tsbPayNo { get; set; }
+        [Key, Column(Order = 9)] public short tsbReceiveSeq { get; set; }
+        public string tsbKind { get; set; }
+        public decimal? tsbReceiveMoney { get; set; }
+    }
+
+    [Table("tsbRptInputData")]
+    public class tsbRptInputDataM
+    {
+        [Key, Column(Order = 0)] public short tsbYear { get; set; }
+        [Key, Column(Order = 1)] public int tsbApplyNo { get; set; }
+        [Key, Column(Order = 2)] public int tsbApplySeq { get; set; }
+        [Key, Column(Order = 3)] public int tsbDecideNo { get; set; }
+        [Key, Column(Order = 4)] public short tsbDecideSeq { get; set; }
+        public decimal tsbOtherNumTot { get; set; }
+        public decimal tsbSelfNum { get; set; }
+        public DateTime tsbPeriodStart { get; set; }
+        public DateTime tsbPeriodEnd { get; set; }
+        public DateTime tsbExpFinishDate { get; set; }
+        public DateTime tsbRealFinishDate { get; set; }
+        public DateTime tsbStartDate { get; set; }
+        public DateTime tsbEndDate { get; set; }
+    }
+
+    public class tsbTransfer
+    {
+        [Key, Column(Order = 0)] public short tsbNewYear { get; set; }
+        [Key, Column(Order = 1)] public int tsbNewApplyNo { get; set; }
+        [Key, Column(Order = 2)] public int tsbNewApplySeq { get; set; }
+        [Key, Column(Order = 3)] public int tsbNewDecideNo { get; set; }
+        [Key, Column(Order = 4)] public short tsbNewDecideSeq { get; set; }
+        public short tsbOldYear { get; set; }
+        public int tsbOldApplyNo { get; set; }
+        public string tsbKind { get; set; }
+    }
+
+    public class tsbUnfinishCause
+    {
+        [Key, Column(Order = 0)] public short tsbYear { get; set; }
+        [Key, Column(Order = 1)] public int tsbUfCauseNo { get; set; }
+        public string tsbType { get; set; }
+    }
     #endregion
 }

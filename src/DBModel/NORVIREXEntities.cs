@@ -81,11 +81,26 @@ namespace DBModel
         public ObjectSet<sysGroupData> sysGroupData { get { return CreateObjectSet<sysGroupData>(); } }
         public ObjectSet<sysMenuBase> sysMenuBase { get { return CreateObjectSet<sysMenuBase>(); } }
         public ObjectSet<sysUserPower> sysUserPower { get { return CreateObjectSet<sysUserPower>(); } }
+        public ObjectSet<tsbApply> tsbApply { get { return CreateObjectSet<tsbApply>(); } }
+        public ObjectSet<tsbApplyDtl> tsbApplyDtl { get { return CreateObjectSet<tsbApplyDtl>(); } }
         public ObjectSet<tsbCity> tsbCity { get { return CreateObjectSet<tsbCity>(); } }
         public ObjectSet<tsbCityArea> tsbCityArea { get { return CreateObjectSet<tsbCityArea>(); } }
+        public ObjectSet<tsbDecide> tsbDecide { get { return CreateObjectSet<tsbDecide>(); } }
+        public ObjectSet<tsbDecideDtl> tsbDecideDtl { get { return CreateObjectSet<tsbDecideDtl>(); } }
+        public ObjectSet<tsbEstimate> tsbEstimate { get { return CreateObjectSet<tsbEstimate>(); } }
+        public ObjectSet<tsbMemo> tsbMemo { get { return CreateObjectSet<tsbMemo>(); } }
         public ObjectSet<tsbOpenEstimateSetting> tsbOpenEstimateSetting { get { return CreateObjectSet<tsbOpenEstimateSetting>(); } }
+        public ObjectSet<tsbPay> tsbPay { get { return CreateObjectSet<tsbPay>(); } }
+        public ObjectSet<tsbPayDtl> tsbPayDtl { get { return CreateObjectSet<tsbPayDtl>(); } }
+        public ObjectSet<tsbPayee> tsbPayee { get { return CreateObjectSet<tsbPayee>(); } }
         public ObjectSet<tsbPayeeProperty> tsbPayeeProperty { get { return CreateObjectSet<tsbPayeeProperty>(); } }
         public ObjectSet<tsbPayeeRole> tsbPayeeRole { get { return CreateObjectSet<tsbPayeeRole>(); } }
+        public ObjectSet<tsbPayOffset> tsbPayOffset { get { return CreateObjectSet<tsbPayOffset>(); } }
         public ObjectSet<tsbPrePay> tsbPrePay { get { return CreateObjectSet<tsbPrePay>(); } }
+        public ObjectSet<tsbPrePayDtl> tsbPrePayDtl { get { return CreateObjectSet<tsbPrePayDtl>(); } }
+        public ObjectSet<tsbReceipt> tsbReceipt { get { return CreateObjectSet<tsbReceipt>(); } }
+        public ObjectSet<tsbRptInputDataM> tsbRptInputDataM { get { return CreateObjectSet<tsbRptInputDataM>(); } }
+        public ObjectSet<tsbTransfer> tsbTransfer { get { return CreateObjectSet<tsbTransfer>(); } }
+        public ObjectSet<tsbUnfinishCause> tsbUnfinishCause { get { return CreateObjectSet<tsbUnfinishCause>(); } }
     }
 }
