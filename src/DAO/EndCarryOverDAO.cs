@@ -6,7 +6,7 @@ using DBModel;
 namespace ShareTable.DAO
 {
     [System.ComponentModel.DataObject(true)]
-    public partial class EndCarryOverDAO : ShareTable.BaseDAO
+    public partial class EndCarryOverDAO : ShareTable.DAO.BaseDAO
     {
         /// <summary>
         /// Serializable so view rows can be stored or passed between layers.

@@ -130,6 +130,7 @@ namespace DBModel
     {
         [Key] public int PK_usrNo { get; set; }
         public string usrAlias { get; set; }
+        public string usrName { get; set; }
     }
 
     public class sysGroupData
@@ -197,6 +198,9 @@ namespace DBModel
         public short tsbBgtYear { get; set; }
         public string tsbApplyWordNum { get; set; }
         public string IsInterest { get; set; }
+        public string tsbLastApplyWordNum { get; set; }
+        public string tsbTrustSubsidyName { get; set; }
+        public string tsbPlanCode { get; set; }
     }
 
     public class tsbApplyDtl
@@ -204,6 +208,7 @@ namespace DBModel
         [Key, Column(Order = 0)] public short tsbYear { get; set; }
         [Key, Column(Order = 1)] public int tsbApplyNo { get; set; }
         [Key, Column(Order = 2)] public int tsbApplySeq { get; set; }
+        public decimal? tsbMoney { get; set; }
     }
 
     public class tsbDecide
@@ -211,6 +216,9 @@ namespace DBModel
         [Key, Column(Order = 0)] public short tsbYear { get; set; }
         [Key, Column(Order = 1)] public int tsbApplyNo { get; set; }
         [Key, Column(Order = 2)] public int tsbDecideNo { get; set; }
+        public string tsbWorkUnitNo { get; set; }
+        public string tsbWorkUserNo { get; set; }
+        public DateTime? tsbDecideDate { get; set; }
     }
 
     public class tsbDecideDtl
@@ -221,6 +229,9 @@ namespace DBModel
         [Key, Column(Order = 3)] public int tsbDecideNo { get; set; }
         [Key, Column(Order = 4)] public short tsbDecideSeq { get; set; }
         public decimal? tsbMoney { get; set; }
+        public string tsbPayeeNo { get; set; }
+        public short? tsbOutlayYear { get; set; }
+        public string tsbOutlayCode { get; set; }
     }
 
     public class tsbEstimate
@@ -232,6 +243,8 @@ namespace DBModel
         [Key, Column(Order = 4)] public short tsbDecideSeq { get; set; }
         [Key, Column(Order = 5)] public int tsbEstimateNo { get; set; }
         public string tsbEstimateType { get; set; }
+        public decimal? tsbEstimateMoney { get; set; }
+        public DateTime? tsbEstimateDate { get; set; }
     }
 
     public class tsbMemo
@@ -302,6 +315,7 @@ namespace DBModel
         [Key, Column(Order = 4)] public short tsbDecideSeq { get; set; }
         [Key, Column(Order = 5)] public int tsbPrePayYear { get; set; }
         [Key, Column(Order = 6)] public int tsbPrePayNo { get; set; }
+        public decimal? tsbMoney { get; set; }
     }
 
     public class tsbReceipt
@@ -355,6 +369,69 @@ namespace DBModel
         [Key, Column(Order = 0)] public short tsbYear { get; set; }
         [Key, Column(Order = 1)] public int tsbUfCauseNo { get; set; }
         public string tsbType { get; set; }
+    }
+
+    public class tsbEstimateOverAgainst
+    {
+        [Key, Column(Order = 0)] public short tsbYear { get; set; }
+        [Key, Column(Order = 1)] public int tsbApplyNo { get; set; }
+        [Key, Column(Order = 2)] public int tsbApplySeq { get; set; }
+        [Key, Column(Order = 3)] public int tsbDecideNo { get; set; }
+        [Key, Column(Order = 4)] public short tsbDecideSeq { get; set; }
+        [Key, Column(Order = 5)] public int tsbEstimateNo { get; set; }
+    }
+
+    public class tsbficEntrustPara
+    {
+        [Key, Column(Order = 0)] public short tsbYear { get; set; }
+        [Key, Column(Order = 1)] public int tsbApplyNo { get; set; }
+        [Key, Column(Order = 2)] public int tsbApplySeq { get; set; }
+        [Key, Column(Order = 3)] public int tsbDecideNo { get; set; }
+        [Key, Column(Order = 4)] public short tsbDecideSeq { get; set; }
+        public string tsbPassFlag { get; set; }
+        public string tsbSetFlag { get; set; }
+    }
+
+    public class tsbficSubEntParaDtl
+    {
+        [Key, Column(Order = 0)] public short tsbYear { get; set; }
+        [Key, Column(Order = 1)] public int tsbApplyNo { get; set; }
+        [Key, Column(Order = 2)] public int tsbApplySeq { get; set; }
+        [Key, Column(Order = 3)] public int tsbDecideNo { get; set; }
+        [Key, Column(Order = 4)] public short tsbDecideSeq { get; set; }
+        [Key, Column(Order = 5)] public int tsbDtlSeq { get; set; }
+    }
+
+    public class tsbficSubisdyPara
+    {
+        [Key, Column(Order = 0)] public short tsbYear { get; set; }
+        [Key, Column(Order = 1)] public int tsbApplyNo { get; set; }
+        [Key, Column(Order = 2)] public int tsbApplySeq { get; set; }
+        [Key, Column(Order = 3)] public int tsbDecideNo { get; set; }
+        [Key, Column(Order = 4)] public short tsbDecideSeq { get; set; }
+        public string tsbPassFlag { get; set; }
+        public string tsbSetFlag { get; set; }
+    }
+
+    public class tsbInspect
+    {
+        [Key, Column(Order = 0)] public short tsbYear { get; set; }
+        [Key, Column(Order = 1)] public int tsbApplyNo { get; set; }
+        [Key, Column(Order = 2)] public int tsbApplySeq { get; set; }
+        [Key, Column(Order = 3)] public int tsbDecideNo { get; set; }
+        [Key, Column(Order = 4)] public short tsbDecideSeq { get; set; }
+    }
+
+    /// <summary>
+    /// 查核資料檢視 (a view on SQL Server).
+    /// </summary>
+    public class vw_InspectData
+    {
+        [Key, Column(Order = 0)] public short tsbYear { get; set; }
+        [Key, Column(Order = 1)] public int tsbApplyNo { get; set; }
+        [Key, Column(Order = 2)] public int tsbApplySeq { get; set; }
+        [Key, Column(Order = 3)] public int tsbDecideNo { get; set; }
+        [Key, Column(Order = 4)] public short tsbDecideSeq { get; set; }
     }
     #endregion
 }

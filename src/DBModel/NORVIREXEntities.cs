@@ -88,6 +88,11 @@ namespace DBModel
         public ObjectSet<tsbDecide> tsbDecide { get { return CreateObjectSet<tsbDecide>(); } }
         public ObjectSet<tsbDecideDtl> tsbDecideDtl { get { return CreateObjectSet<tsbDecideDtl>(); } }
         public ObjectSet<tsbEstimate> tsbEstimate { get { return CreateObjectSet<tsbEstimate>(); } }
+        public ObjectSet<tsbEstimateOverAgainst> tsbEstimateOverAgainst { get { return CreateObjectSet<tsbEstimateOverAgainst>(); } }
+        public ObjectSet<tsbficEntrustPara> tsbficEntrustPara { get { return CreateObjectSet<tsbficEntrustPara>(); } }
+        public ObjectSet<tsbficSubEntParaDtl> tsbficSubEntParaDtl { get { return CreateObjectSet<tsbficSubEntParaDtl>(); } }
+        public ObjectSet<tsbficSubisdyPara> tsbficSubisdyPara { get { return CreateObjectSet<tsbficSubisdyPara>(); } }
+        public ObjectSet<tsbInspect> tsbInspect { get { return CreateObjectSet<tsbInspect>(); } }
         public ObjectSet<tsbMemo> tsbMemo { get { return CreateObjectSet<tsbMemo>(); } }
         public ObjectSet<tsbOpenEstimateSetting> tsbOpenEstimateSetting { get { return CreateObjectSet<tsbOpenEstimateSetting>(); } }
         public ObjectSet<tsbPay> tsbPay { get { return CreateObjectSet<tsbPay>(); } }
@@ -102,5 +107,6 @@ namespace DBModel
         public ObjectSet<tsbRptInputDataM> tsbRptInputDataM { get { return CreateObjectSet<tsbRptInputDataM>(); } }
         public ObjectSet<tsbTransfer> tsbTransfer { get { return CreateObjectSet<tsbTransfer>(); } }
         public ObjectSet<tsbUnfinishCause> tsbUnfinishCause { get { return CreateObjectSet<tsbUnfinishCause>(); } }
+        public ObjectSet<vw_InspectData> vw_InspectData { get { return CreateObjectSet<vw_InspectData>(); } }
     }
 }
