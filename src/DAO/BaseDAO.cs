@@ -58,7 +58,7 @@ namespace ShareTable.DAO
             return result;
         }
 
-        public void Save()
+        public virtual void Save()
         {
             _model.SaveChanges();
         }

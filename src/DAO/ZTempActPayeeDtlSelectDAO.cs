@@ -1,6 +1,6 @@
 using System;
 using System.Collections.Generic;
-using System.Data.Objects;
+using System.Data.Entity.Core.Objects;
 using System.Data.SqlClient;
 using System.Linq;
 using ToolsFun;
@@ -80,11 +80,11 @@ namespace ShareTable.DAO
             SqlParameter[] parameters = {
                 new SqlParameter("@parAceYear", parAceYear),
                 new SqlParameter("@parAceNo", parAceNo),
-                new SqlParameter("@parAcdNo ", parAcdNo),
-                new SqlParameter("@parPlanCode ", parPlanCode),
-                new SqlParameter("@parOutlayCode ", parOutlayCode ),
-                new SqlParameter("@parSubKind ", parSubKind ),
-                new SqlParameter("@OTDataKey ", parOTDataKey ),
+                new SqlParameter("@parAcdNo", parAcdNo),
+                new SqlParameter("@parPlanCode", parPlanCode),
+                new SqlParameter("@parOutlayCode", parOutlayCode ),
+                new SqlParameter("@parSubKind", parSubKind ),
+                new SqlParameter("@OTDataKey", parOTDataKey ),
             };
             MyLibrary.DataBaseExt.SelectQueryData(SQL, parameters)  ;
 
@@ -101,8 +101,8 @@ namespace ShareTable.DAO
             string SQL = getSQL2();
 
             SqlParameter[] parameters = {
-                new SqlParameter("@parAceYear", parAceYear),
-                new SqlParameter("@parAceNo", parAceNo),
+                new SqlParameter("@paraceYear", parAceYear),
+                new SqlParameter("@paraceNo", parAceNo),
             };
             System.Data.DataTable dt=MyLibrary.DataBaseExt.SelectQueryData(SQL, parameters)  ;
 

@@ -1,6 +1,6 @@
 using System;
 using System.Collections.Generic;
-using System.Data.Objects;
+using System.Data.Entity.Core.Objects;
 using System.Linq;
 using System.Web;
 using DBModel;
@@ -74,8 +74,7 @@ namespace ShareTable.DAO
         }
 
         /// <summary>
-        /// Only marks the entity for insert on trlModel. Nothing is written until that context
-        /// saves.
+        /// Only marks the entity for insert on trlModel. Nothing is written until Save.
         /// </summary>
         public void Add(DBModel.Z_TrlDataMain data)
         {
@@ -83,12 +82,21 @@ namespace ShareTable.DAO
         }
         /// <summary>
         /// A null record is ignored. Otherwise the entity is only marked for delete, and nothing is
-        /// written until trlModel saves.
+        /// written until Save.
         /// </summary>
         public void Del(DBModel.Z_TrlDataMain data)
         {
             if (data != null)
                 trlModel.Z_TrlDataMain.DeleteObject(data);
+        }
+
+        /// <summary>
+        /// Saves the shared model and trlModel, where Add and Del stage the travel records.
+        /// </summary>
+        public override void Save()
+        {
+            base.Save();
+            trlModel.SaveChanges();
         }
     }
 }

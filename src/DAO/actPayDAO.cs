@@ -2,9 +2,6 @@ using System.Collections.Generic;
 using System.Linq;
 using DBModel;
 using System.ComponentModel;
-using MyLib;
-using ShareFunction;
-using ShareFunction.Define;
 using System.Data.SqlClient;
 
 namespace ShareTable.DAO

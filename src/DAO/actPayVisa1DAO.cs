@@ -3,9 +3,6 @@ using System.Collections.Generic;
 using System.Linq;
 using DBModel;
 using System.ComponentModel;
-using MyLib;
-using ShareFunction;
-using ShareFunction.Define;
 using System.Data.SqlClient;
 
 namespace ShareTable.DAO
@@ -386,10 +383,6 @@ AND   A.acmYear=@acmYear
             public Nullable<int> FK_DetailNo { get; set; }
             public Nullable<int> FK_VisaNo { get; set; }
             public Nullable<decimal> acvBgtKindMoney { get; set; }
-            public Nullable<System.DateTime> acvWExchMakeDate { get; set; }
-            public Nullable<System.DateTime> acvWExchPassDate { get; set; }
-            public Nullable<System.DateTime> acvWExchMakeDate1 { get; set; }
-            public Nullable<System.DateTime> acvWExchPassDate1 { get; set; }
         }
         #endregion
     }

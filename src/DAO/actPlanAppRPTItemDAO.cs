@@ -1,7 +1,6 @@
 using DBModel;
-using ShareFunction;
 using System;
-using System.Data.Objects;
+using System.Data.Entity.Core.Objects;
 using System.Linq;
 using System.Data.SqlClient;
 using ToolsFun;

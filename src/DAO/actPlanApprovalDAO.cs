@@ -1,8 +1,7 @@
 using DBModel;
-using ShareFunction;
 using System;
 using System.Collections.Generic;
-using System.Data.Objects;
+using System.Data.Entity.Core.Objects;
 using System.Linq;
 using System.Data.SqlClient;
 using System.Data;
@@ -117,7 +116,7 @@ namespace ShareTable.DAO
             // LINQ to Entities needs an OrderBy before Skip. Ordering by plan code, then by
             // application code descending, keeps the pages stable between calls.
             var getData1 = getData.OrderBy(m => m.PA.plnTrlPlanCode).ThenByDescending(m => m.PA.plnTrlAppCode)
-                            .Skip(pPageIndex * pPageSize).Take(pPageSize).Select(m => m.PA) as System.Data.Objects.ObjectQuery<actPlanApproval>;
+                            .Skip(pPageIndex * pPageSize).Take(pPageSize).Select(m => m.PA) as System.Data.Entity.Core.Objects.ObjectQuery<actPlanApproval>;
             // ToTraceString needs an ObjectQuery, which is why the result is cast to one.
             ShareFunc.DBFunc.WriteLinqLog(getData1.ToTraceString(), getData1);// log linq sql
             return getData1.ToList();
@@ -125,12 +124,17 @@ namespace ShareTable.DAO
 
         public class actPlanApprovalView
         {
-           
+            public short acmYear { get; set; }
+            public int plnTrlAppCode { get; set; }
+            public string plnTrlAppName { get; set; }
+            public string appTrlCountry { get; set; }
+            public string appTrlCity { get; set; }
+            public decimal? appTrlBudget { get; set; }
         }
 
         /// <summary>
-        /// Builds plain SQL against actPlanApproval and returns one page as untyped objects, with
-        /// the total row count in totalCount.
+        /// Builds plain SQL against actPlanApproval and returns one page of actPlanApprovalView rows,
+        /// typed as objects, with the total row count in totalCount.
         /// </summary>
         public List<Object> getList(
           short defYear              //供選擇年度
@@ -155,7 +159,7 @@ namespace ShareTable.DAO
             if (!string.IsNullOrEmpty(plnTrlAppName))
             {
                 if (!string.IsNullOrEmpty(strTmp)) strTmp += " AND";
-                strTmp += " plnTrlAppName LIKE @plnTrlAppCode";
+                strTmp += " plnTrlAppName LIKE @plnTrlAppName";
                 plnTrlAppName = "%" + plnTrlAppName + "%";
                 P.Add(new SqlParameter() { ParameterName = "plnTrlAppName", Value = plnTrlAppName });
             }
@@ -173,7 +177,7 @@ namespace ShareTable.DAO
 
             // Paging orders by acmYear and then plnTrlAppCode, so the page boundaries follow the
             // table key.
-            FullList = this.ExecQuery<object>(GetPageSql(strTmpSQL, pPageIndex, pPageSize, @"acmYear, plnTrlAppCode"), null).ToList();
+            FullList = this.ExecQuery<actPlanApprovalView>(GetPageSql(strTmpSQL, pPageIndex, pPageSize, @"acmYear, plnTrlAppCode"), null).ToList<object>();
 
             return FullList;
         }

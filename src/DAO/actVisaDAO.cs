@@ -5,7 +5,6 @@ using System.Linq;
 using System.Linq.Expressions;
 using System.ComponentModel;
 using ShareTable;
-using ShareClass;
 using System.Data.SqlClient;
 using System.Data.Common;
 

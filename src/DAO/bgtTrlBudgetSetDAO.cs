@@ -2,7 +2,7 @@ using System.Collections.Generic;
 using System.Data.SqlClient;
 using System.Linq;
 using System.Web;
-using System.Data.Objects;
+using System.Data.Entity.Core.Objects;
 using System.ComponentModel;
 using DBModel;
 

@@ -14,12 +14,317 @@ namespace DBModel
         [Key, Column(Order = 1)] public int acmNo { get; set; }
     }
 
+    public class actPay
+    {
+        [Key, Column(Order = 0)] public short acmYear { get; set; }
+        [Key, Column(Order = 1)] public int acmNo { get; set; }
+        [Key, Column(Order = 2)] public short acpPayYear { get; set; }
+        [Key, Column(Order = 3)] public short acpPayNo { get; set; }
+        public short? acpPayMonth { get; set; }
+        public short? acpPayDay { get; set; }
+        public string acpPayKind { get; set; }
+        public string acpBgtUnitNo { get; set; }
+        public DateTime? acpMarkDate { get; set; }
+        public string acpTeaCode { get; set; }
+        public string acpMarkUnitNo { get; set; }
+        public string acpMarkUnitSubNo { get; set; }
+        public string acpMarkUserNo { get; set; }
+        public decimal? acpMoney { get; set; }
+        public string acpMemo { get; set; }
+        public decimal? acpDtlMoney { get; set; }
+        public short? acpPayCnt { get; set; }
+        public string acpProdVisaKind { get; set; }
+        public string acpGroupNo { get; set; }
+        public DateTime? acpCreateDTime { get; set; }
+        public string acpCreateUser { get; set; }
+        public DateTime? acpModifyDTime { get; set; }
+        public string acpModifyUser { get; set; }
+        public string acpPassFlag { get; set; }
+        public DateTime? acpPassDate { get; set; }
+        public decimal? acpPassMoney { get; set; }
+        public string acpPassBat { get; set; }
+        public string acpPassMemo { get; set; }
+        public DateTime? acpPassDTime { get; set; }
+        public string acpPassUser { get; set; }
+        public decimal? acpBasePrice { get; set; }
+        public int? acmNo1 { get; set; }
+        public string acpPayName { get; set; }
+        public DateTime? acmDate { get; set; }
+        public string acpUnitPassFlag { get; set; }
+        public DateTime? acpUnitPassDate { get; set; }
+        public DateTime? acpUnitPassDTime { get; set; }
+        public string acpUnitPassUser { get; set; }
+        public decimal? acpUnitPassMoney { get; set; }
+        public string acpUnitPassMemo { get; set; }
+        public int? FK_VisaNo { get; set; }
+        public string acpAutoPrePayFlag { get; set; }
+        public string acpEtcPayment { get; set; }
+        public string acpSubMemo { get; set; }
+        public string acpReadyFlag { get; set; }
+        public DateTime? acpUserModifyDTime { get; set; }
+        public short? acpPayHour { get; set; }
+        public DateTime? acpReturnDate { get; set; }
+        public DateTime? acpPrePayDate { get; set; }
+        public string acpEtcPayWordNum { get; set; }
+        public short? acpPayNo_Old { get; set; }
+        public string acpBatchMemo { get; set; }
+        public short? acpPayNoPrv { get; set; }
+        public string acpProcessType { get; set; }
+        public string acmAutoPrePayFlag { get; set; }
+        public string acpDirectPay { get; set; }
+        public string acpPrePayName { get; set; }
+        public string acpAutoShouldPayFlag { get; set; }
+        public string acpIsAudit { get; set; }
+    }
+
+    public class actPay1
+    {
+        [Key, Column(Order = 0)] public short acmYear { get; set; }
+        [Key, Column(Order = 1)] public int acmNo { get; set; }
+        [Key, Column(Order = 2)] public short acpPayYear { get; set; }
+        [Key, Column(Order = 3)] public short acpPayNo { get; set; }
+        [Key, Column(Order = 4)] public short acpPayNo1 { get; set; }
+        public decimal? acpMoney { get; set; }
+    }
+
+    public class actPayVisa
+    {
+        [Key, Column(Order = 0)] public short acmYear { get; set; }
+        [Key, Column(Order = 1)] public int acmNo { get; set; }
+        [Key, Column(Order = 2)] public short acpPayYear { get; set; }
+        [Key, Column(Order = 3)] public short acpPayNo { get; set; }
+        [Key, Column(Order = 4)] public short acvNo { get; set; }
+        [Key, Column(Order = 5)] public short acmNo1 { get; set; }
+        [Key, Column(Order = 6)] public short acvNo1 { get; set; }
+        [Key, Column(Order = 7)] public short acmNo2 { get; set; }
+        [Key, Column(Order = 8)] public short acvNo2 { get; set; }
+        [Key, Column(Order = 9)] public short acvSubNo { get; set; }
+        public int? acmNoPrv { get; set; }
+        public string acvPlanCode { get; set; }
+        public short? acvOutlayYear { get; set; }
+        public string acvOutlayCode { get; set; }
+        public string acvBgtSourceCode { get; set; }
+        public string acvAccKind { get; set; }
+        public string acvBizCode { get; set; }
+        public string acvPrePayFlag { get; set; }
+        public decimal? acvVisaMoney { get; set; }
+        public decimal? acvMoney { get; set; }
+        public DateTime? acvDateMemo { get; set; }
+        public string acvMemo { get; set; }
+        public string acvFinalKind { get; set; }
+        public DateTime? acvFinalDate { get; set; }
+        public decimal? acvAdjustMoney { get; set; }
+        public string acvTranID { get; set; }
+        public string acvTranBNo { get; set; }
+        public DateTime? acvTranDTime { get; set; }
+        public string acvTranUser { get; set; }
+        public string acvExchNo { get; set; }
+        public decimal? acvPassMoney { get; set; }
+        public decimal? acvPassAdjustMoney { get; set; }
+        public string inspect { get; set; }
+        public int? FK_VisaNo { get; set; }
+        public int? FK_DetailNo { get; set; }
+        public string acvBgtDepCode { get; set; }
+        public string acvAccPayFlag { get; set; }
+        public DateTime? acvAccPayDate { get; set; }
+        public string acvPlanCateCode { get; set; }
+        public string acvCostKind { get; set; }
+        public string acvWTranID { get; set; }
+        public string acvWTranBNo { get; set; }
+        public DateTime? acvWTranDTime { get; set; }
+        public string acvWTranUser { get; set; }
+        public string acvWExchNo { get; set; }
+        public string acvBgtKindSet { get; set; }
+        public string acvDesc { get; set; }
+        public string acvPlanCodePN { get; set; }
+        public string acvOutlayCodePN { get; set; }
+        public short? acpPayNoPrv { get; set; }
+        public string acvNextYearFlag { get; set; }
+        public string acvPrePayKind { get; set; }
+        public string acvMixPayGrpNo { get; set; }
+        public short? acpPayYear1 { get; set; }
+        public string acvAutoTRFlag { get; set; }
+        public short? acmNo1Prv { get; set; }
+        public DateTime? acvExchMakeDate { get; set; }
+        public DateTime? acvExchPassDate { get; set; }
+        public decimal? acvShareRate { get; set; }
+        public string acvExchPassNo { get; set; }
+        public string acvShouldPayFlag { get; set; }
+        public decimal? acvBgtKindMoney { get; set; }
+    }
+
+    public class actPayVisa1
+    {
+        [Key, Column(Order = 0)] public short acmYear { get; set; }
+        [Key, Column(Order = 1)] public int acmNo { get; set; }
+        [Key, Column(Order = 2)] public short acpPayYear { get; set; }
+        [Key, Column(Order = 3)] public short acpPayNo { get; set; }
+        [Key, Column(Order = 4)] public short acpPayNo1 { get; set; }
+        [Key, Column(Order = 5)] public short acvNo { get; set; }
+        [Key, Column(Order = 6)] public short acmNo1 { get; set; }
+        [Key, Column(Order = 7)] public short acvNo1 { get; set; }
+        [Key, Column(Order = 8)] public short acmNo2 { get; set; }
+        [Key, Column(Order = 9)] public short acvNo2 { get; set; }
+        [Key, Column(Order = 10)] public short acvSubNo { get; set; }
+        [Key, Column(Order = 11)] public short acvSubNo1 { get; set; }
+        public int? acmNoPrv { get; set; }
+        public string acvPlanCode { get; set; }
+        public short? acvOutlayYear { get; set; }
+        public string acvOutlayCode { get; set; }
+        public string acvBgtSourceCode { get; set; }
+        public string acvAccKind { get; set; }
+        public string acvBizCode { get; set; }
+        public string acvPrePayFlag { get; set; }
+        public decimal? acvVisaMoney { get; set; }
+        public decimal? acvMoney { get; set; }
+        public string acvMemo { get; set; }
+        public string acvFinalKind { get; set; }
+        public DateTime? acvFinalDate { get; set; }
+        public decimal? acvAdjustMoney { get; set; }
+        public string acvTranID { get; set; }
+        public string acvTranBNo { get; set; }
+        public DateTime? acvTranDTime { get; set; }
+        public string acvTranUser { get; set; }
+        public string acvExchNo { get; set; }
+        public decimal? acvPassMoney { get; set; }
+        public decimal? acvPassAdjustMoney { get; set; }
+        public string inspect { get; set; }
+        public int? FK_VisaNo { get; set; }
+        public int? FK_DetailNo { get; set; }
+        public string acvBgtDepCode { get; set; }
+        public string acvPlanCateCode { get; set; }
+        public string acvCostKind { get; set; }
+        public string acvWTranID { get; set; }
+        public string acvWTranBNo { get; set; }
+        public DateTime? acvWTranDTime { get; set; }
+        public string acvWTranUser { get; set; }
+        public string acvWExchNo { get; set; }
+        public string acvBgtKindSet { get; set; }
+        public string acvDesc { get; set; }
+        public string acvPlanCodePN { get; set; }
+        public string acvOutlayCodePN { get; set; }
+        public short? acpPayNoPrv { get; set; }
+        public string acvPrePayKind { get; set; }
+        public string acvMixPayGrpNo { get; set; }
+        public short? acpPayYear1 { get; set; }
+        public string acvAutoTRFlag { get; set; }
+        public short? acmNo1Prv { get; set; }
+        public DateTime? acvExchMakeDate { get; set; }
+        public DateTime? acvExchPassDate { get; set; }
+        public string acvExchPassNo { get; set; }
+        public decimal? acvBgtKindMoney { get; set; }
+    }
+
+    public class actPayeeDtl
+    {
+        [Key, Column(Order = 0)] public int aceYear { get; set; }
+        [Key, Column(Order = 1)] public int aceNo { get; set; }
+        [Key, Column(Order = 2)] public int acdNo { get; set; }
+    }
+
+    public class actVisa
+    {
+        [Key, Column(Order = 0)] public short acmYear { get; set; }
+        [Key, Column(Order = 1)] public int acmNo { get; set; }
+        [Key, Column(Order = 2)] public int acvNo { get; set; }
+    }
+
+    public class ZTempActPayeeDtlSelect
+    {
+        [Key, Column(Order = 0)] public int aceYear { get; set; }
+        [Key, Column(Order = 1)] public int aceNo { get; set; }
+        [Key, Column(Order = 2)] public int acdNo { get; set; }
+        public string acnSourKeys { get; set; }
+    }
+
     public class actPlanApproval
     {
         [Key, Column(Order = 0)] public short acmYear { get; set; }
         [Key, Column(Order = 1)] public int plnTrlAppCode { get; set; }
         public short? codCodeVer { get; set; }
         public string plnTrlPlanCode { get; set; }
+        public string plnTrlAppName { get; set; }
+        public string appTrlCountry { get; set; }
+        public string appTrlCity { get; set; }
+        public DateTime? appTrlSDate { get; set; }
+        public DateTime? appTrlEDate { get; set; }
+        public decimal? appTrlBudget { get; set; }
+        public DateTime? plnModifyDate { get; set; }
+        public string plnModifyPrjNo { get; set; }
+        public string plnModifyFlag { get; set; }
+        public string appTrlContent { get; set; }
+        public string ptdTrlCause { get; set; }
+        public DateTime? ptdTrlRPTDate { get; set; }
+        public string ptdTrlRecomItem { get; set; }
+        public string ptdTrlAdoptionItem { get; set; }
+        public string ptdTrlNoAdoptionItem { get; set; }
+        public string ptdTrlDiscussItem { get; set; }
+        public string ptdTrlMemo { get; set; }
+        public string ptdOverdueCause { get; set; }
+        public DateTime? codModifyDTime { get; set; }
+        public string codModifyUser { get; set; }
+    }
+    #endregion
+
+    #region 預算
+    public class bgtBudget
+    {
+        [Key, Column(Order = 0)] public short bgtYear { get; set; }
+        [Key, Column(Order = 1)] public int bgtNo { get; set; }
+    }
+
+    public class bgtBudgetSet
+    {
+        [Key, Column(Order = 0)] public short bgsYear { get; set; }
+        [Key, Column(Order = 1)] public int bgsNo { get; set; }
+    }
+
+    public class bgtTrlBudget
+    {
+        [Key, Column(Order = 0)] public short bgtYear { get; set; }
+        [Key, Column(Order = 1)] public int bgtNo { get; set; }
+        public int? bgtTrlAppCode { get; set; }
+    }
+
+    public class bgtTrlBudgetSet
+    {
+        [Key, Column(Order = 0)] public short bgsYear { get; set; }
+        [Key, Column(Order = 1)] public int bgsNo { get; set; }
+    }
+    #endregion
+
+    #region 差勤
+    public class RelActTrlData
+    {
+        [Key] public string Absence_No { get; set; }
+    }
+
+    /// <summary>
+    /// 加班資料檢視 (a view on SQL Server).
+    /// </summary>
+    public class vw_OTData
+    {
+        [Key] public string 加班單號 { get; set; }
+        public string 已結報 { get; set; }
+        public string 部門名稱 { get; set; }
+        public string 薪資代碼 { get; set; }
+        public string 員工姓名 { get; set; }
+        public int? 加班年月 { get; set; }
+        public int? 加班總時數 { get; set; }
+        public decimal? 加班費總和 { get; set; }
+        public string 加班事由 { get; set; }
+    }
+
+    public class Z_TrlDataMain
+    {
+        [Key] public string acpTrlAbsenceNo { get; set; }
+        public short acpTrlYear { get; set; }
+        public string acpTrlKind { get; set; }
+        public DateTime? acpTrlSDate { get; set; }
+        public DateTime? acpTrlEDate { get; set; }
+        public string acpTrlEmpCode { get; set; }
+        public string acpTrlEmpName { get; set; }
+        public string acpTrlDepName { get; set; }
     }
     #endregion
 

@@ -63,7 +63,17 @@ namespace DBModel
         }
 
         public ObjectSet<actMain> actMain { get { return CreateObjectSet<actMain>(); } }
+        public ObjectSet<actPay> actPay { get { return CreateObjectSet<actPay>(); } }
+        public ObjectSet<actPay1> actPay1 { get { return CreateObjectSet<actPay1>(); } }
+        public ObjectSet<actPayeeDtl> actPayeeDtl { get { return CreateObjectSet<actPayeeDtl>(); } }
+        public ObjectSet<actPayVisa> actPayVisa { get { return CreateObjectSet<actPayVisa>(); } }
+        public ObjectSet<actPayVisa1> actPayVisa1 { get { return CreateObjectSet<actPayVisa1>(); } }
         public ObjectSet<actPlanApproval> actPlanApproval { get { return CreateObjectSet<actPlanApproval>(); } }
+        public ObjectSet<actVisa> actVisa { get { return CreateObjectSet<actVisa>(); } }
+        public ObjectSet<bgtBudget> bgtBudget { get { return CreateObjectSet<bgtBudget>(); } }
+        public ObjectSet<bgtBudgetSet> bgtBudgetSet { get { return CreateObjectSet<bgtBudgetSet>(); } }
+        public ObjectSet<bgtTrlBudget> bgtTrlBudget { get { return CreateObjectSet<bgtTrlBudget>(); } }
+        public ObjectSet<bgtTrlBudgetSet> bgtTrlBudgetSet { get { return CreateObjectSet<bgtTrlBudgetSet>(); } }
         public ObjectSet<codActKidOutlayCode> codActKidOutlayCode { get { return CreateObjectSet<codActKidOutlayCode>(); } }
         public ObjectSet<codActPayeeKind> codActPayeeKind { get { return CreateObjectSet<codActPayeeKind>(); } }
         public ObjectSet<codDepartName> codDepartName { get { return CreateObjectSet<codDepartName>(); } }
@@ -77,6 +87,7 @@ namespace DBModel
         public ObjectSet<codTrlMember> codTrlMember { get { return CreateObjectSet<codTrlMember>(); } }
         public ObjectSet<codTrlPlanCode> codTrlPlanCode { get { return CreateObjectSet<codTrlPlanCode>(); } }
         public ObjectSet<fileDetail> fileDetail { get { return CreateObjectSet<fileDetail>(); } }
+        public ObjectSet<RelActTrlData> RelActTrlData { get { return CreateObjectSet<RelActTrlData>(); } }
         public ObjectSet<sysBaseUser> sysBaseUser { get { return CreateObjectSet<sysBaseUser>(); } }
         public ObjectSet<sysGroupData> sysGroupData { get { return CreateObjectSet<sysGroupData>(); } }
         public ObjectSet<sysMenuBase> sysMenuBase { get { return CreateObjectSet<sysMenuBase>(); } }
@@ -108,5 +119,8 @@ namespace DBModel
         public ObjectSet<tsbTransfer> tsbTransfer { get { return CreateObjectSet<tsbTransfer>(); } }
         public ObjectSet<tsbUnfinishCause> tsbUnfinishCause { get { return CreateObjectSet<tsbUnfinishCause>(); } }
         public ObjectSet<vw_InspectData> vw_InspectData { get { return CreateObjectSet<vw_InspectData>(); } }
+        public ObjectSet<vw_OTData> vw_OTData { get { return CreateObjectSet<vw_OTData>(); } }
+        public ObjectSet<Z_TrlDataMain> Z_TrlDataMain { get { return CreateObjectSet<Z_TrlDataMain>(); } }
+        public ObjectSet<ZTempActPayeeDtlSelect> ZTempActPayeeDtlSelect { get { return CreateObjectSet<ZTempActPayeeDtlSelect>(); } }
     }
 }
