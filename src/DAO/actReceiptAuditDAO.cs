@@ -1,6 +1,5 @@
 using DBModel;
 using MyLibrary;
-using ShareFunc;
 using shareFunction01;
 using System;
 using System.Collections.Generic;

@@ -25,5 +25,28 @@ namespace shareFunction01
             }
             return dt;
         }
+
+        /// <summary>
+        /// DataTable 轉物件清單: one T per row, each public property of T that has a column of the
+        /// same name set from it (converted to the property's type; DBNull leaves the default).
+        /// </summary>
+        public static List<T> ToList<T>(DataTable dt) where T : new()
+        {
+            var list = new List<T>();
+            var props = typeof(T).GetProperties().Where(prop => dt.Columns.Contains(prop.Name)).ToList();
+            foreach (DataRow row in dt.Rows)
+            {
+                var item = new T();
+                foreach (var prop in props)
+                {
+                    if (row[prop.Name] != DBNull.Value)
+                    {
+                        prop.SetValue(item, Convert.ChangeType(row[prop.Name], Nullable.GetUnderlyingType(prop.PropertyType) ?? prop.PropertyType), null);
+                    }
+                }
+                list.Add(item);
+            }
+            return list;
+        }
     }
 }
