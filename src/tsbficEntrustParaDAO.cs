@@ -40,10 +40,9 @@ namespace ShareTable
             public int getFileCount(string fimPK)
             {
                 string sql = getSQL();
-                // The array holds null when fimPK is null or empty, so @PK is then not supplied to
-                // the query.
+                // When fimPK is null or empty, @PK is NULL, which matches no file.
                 SqlParameter[] parms = new SqlParameter[]{
-                    !string.IsNullOrEmpty(fimPK)?new SqlParameter("@PK",fimPK):null
+                    !string.IsNullOrEmpty(fimPK)?new SqlParameter("@PK",fimPK):new SqlParameter("@PK",DBNull.Value)
                 };
                 var dt = MyLibrary.DataBaseExt.SelectQueryData(sql, parms);
                 // Every row counts, including rows from the trash table, because the query uses

@@ -105,9 +105,9 @@ namespace ShareTable.DAO
         public IEnumerable<ExchInputView> get_List(Dictionary<string, string> SearchValue, int pPageIndex, int pPageSize, out int totalCount)
         {
             String strSQL;
-            // The array always has exactly one slot. When no year is given, the slot stays null
-            // and is still passed along.
-            SqlParameter[] pSqlParameters = new SqlParameter[1] { null };
+            // The array always has exactly one slot. When no year is given, @tsbYear is NULL and
+            // the year's list is empty.
+            SqlParameter[] pSqlParameters = new SqlParameter[1] { new SqlParameter("@tsbYear", DBNull.Value) };
 
             //主SQL
             strSQL = getSQL();

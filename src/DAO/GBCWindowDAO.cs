@@ -30,8 +30,9 @@ namespace ShareTable.DAO
         public GBCWindowView getData(Dictionary<string, string> SearchValue)
         {
             string sql = this.getSQL();
-            // The array has a single slot, which is filled only when a year is supplied.
-            SqlParameter[] pars = new SqlParameter[1];
+            // The array has a single slot: the year when one is supplied, else NULL, which matches
+            // no row.
+            SqlParameter[] pars = new SqlParameter[1] { new SqlParameter("@tsbYear", DBNull.Value) };
             if (SearchValue != null)
             {
                 // The dictionary indexer throws KeyNotFoundException when a key is absent. A

@@ -804,9 +804,8 @@ and p.acpIsAudit=1 ";
                 new SqlParameter(){ParameterName="acmNo",Value=tmpacmNo}                
             };
 
-            // Uses the same list query as the grids without the search filters, so only vouchers
-            // with an unpaid balance can produce a default header.
-            string iSQLDao = getSQL_DGVData(acmKidNumOption, false);
+            // The header query, whose columns are those of Modify_actEstimateAudit_FVData.
+            string iSQLDao = getSQL_MFVData();
 
             var tmpDataDao1 = ExecQuery<Modify_actEstimateAudit_FVData>(iSQLDao, SqParmDao).AsQueryable();
             // The first row for the voucher is used. The level keys are not narrowed, so acmNo1
