@@ -1,3 +1,4 @@
+using System.IO;
 using System.Linq;
 using DBModel;
 using ShareTable.DAO;
@@ -29,6 +30,20 @@ namespace ShareTable.Tests
             Assert.Null(new actMainDAO().getData(113, 8));
             Assert.Equal(2, new fileDetailDAO().GetList("F1").Count);
             Assert.Empty(files.GetList("F2"));
+        }
+
+        [Fact]
+        public void SqlLog_HoldsRawAndLinqStatementsWithParameters()
+        {
+            File.Delete("ShareTable.Tests.sql.log");
+            var dao = new codOutlayCodeDAO();
+            dao.Count("SELECT oulOutlayCode FROM codOutlayCode");
+            dao.getList(113);
+            var log = File.ReadAllText("ShareTable.Tests.sql.log");
+            Assert.Contains("SELECT COUNT(*) as count FROM (SELECT oulOutlayCode FROM codOutlayCode) A", log);
+            Assert.Contains("DECLARE @p__linq__0 AS NVARCHAR(1000)", log);
+            Assert.Contains("SET @p__linq__0 = N'113'", log);
+            Assert.Contains("FROM [codOutlayCode]", log);
         }
 
         [Fact]
