@@ -22,7 +22,7 @@ namespace ShareTable.Stubs
                 connection.Open();
                 foreach (var statement in File.ReadAllText(schemaFile).Split(';'))
                 {
-                    if (statement.Replace("\n", "").Trim().Length == 0) continue;
+                    if (string.IsNullOrWhiteSpace(statement)) continue;
                     using (var command = new SQLiteCommand(statement, connection))
                     {
                         command.ExecuteNonQuery();

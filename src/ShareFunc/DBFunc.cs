@@ -3,6 +3,7 @@ using System.Configuration;
 using System.Data.Common;
 using System.Data.SqlClient;
 using System.IO;
+using System.Linq;
 using System.Text;
 using System.Web;
 
@@ -19,15 +20,14 @@ namespace ShareFunc
         /// </summary>
         public static void WriteSqlLog(string pSql, SqlParameter[] pParameters, string pConnectionString)
         {
-            var sbParas = new StringBuilder();
-            foreach (var xSqlParameter in pParameters ?? new SqlParameter[0])
+            // The SqlParameters in the shape GetSqlParasDeclare reads (Name, ParameterType, Value).
+            var xParameters = (pParameters ?? new SqlParameter[0]).Where(x => x != null).Select(x => new
             {
-                if (xSqlParameter == null) continue;
-                var xName = xSqlParameter.ParameterName.TrimStart('@');
-                sbParas.AppendLine(string.Format("DECLARE @{0} AS {1}", xName, xSqlParameter.SqlDbType));
-                sbParas.AppendLine(string.Format("SET @{0} = {1}", xName, xSqlParameter.Value == null || xSqlParameter.Value == DBNull.Value ? "NULL" : "N'" + xSqlParameter.Value.ToString().Replace("'", "''") + "'"));
-            }
-            WriteFile(string.Format("-- {0} {1}\r\n{2}{3}\r\n\r\n", DateTime.Now.ToString("yyyy/MM/dd HH:mm:ss.fff"), GetDatabaseName(pConnectionString), sbParas, pSql));
+                Name = x.ParameterName.TrimStart('@'),
+                ParameterType = x.Value == null ? typeof(object) : x.Value.GetType(),
+                Value = x.Value == DBNull.Value ? null : x.Value
+            }).ToList();
+            WriteLog(GetDatabaseName(pConnectionString), pSql, new { Parameters = xParameters });
         }
 
         /// <summary>
@@ -49,7 +49,7 @@ namespace ShareFunc
         /// </summary>
         public static void WriteLinqLog(Type pCaller, string pSql, dynamic pDataModel)
         {
-            WriteFile(string.Format("-- {0} {1}\r\n{2}{3}\r\n\r\n", DateTime.Now.ToString("yyyy/MM/dd HH:mm:ss.fff"), pCaller.FullName, GetSqlParasDeclare(pDataModel), pSql));
+            WriteLog(pCaller.FullName, pSql, pDataModel);
         }
 
         public static void WriteLinqLog(string pSql, dynamic pDataModel)
@@ -57,7 +57,12 @@ namespace ShareFunc
             WriteLinqLog(typeof(DBFunc), pSql, pDataModel);
         }
 
-        internal static void WriteFile(string pContent)
+        private static void WriteLog(object pSource, string pSql, dynamic pDataModel)
+        {
+            WriteFile(string.Format("-- {0} {1}\r\n{2}{3}\r\n\r\n", DateTime.Now.ToString("yyyy/MM/dd HH:mm:ss.fff"), pSource, GetSqlParasDeclare(pDataModel), pSql));
+        }
+
+        private static void WriteFile(string pContent)
         {
             #region 紀錄程式執行時間軸
             var LogAryFile = ConfigurationManager.AppSettings["SQLLogFile"];
@@ -93,7 +98,7 @@ namespace ShareFunc
         /// </summary>
         /// <param name="xDataModel"></param>
         /// <returns></returns>
-        internal static string GetSqlParasDeclare(dynamic xDataModel)
+        private static string GetSqlParasDeclare(dynamic xDataModel)
         {
             #region DataModel檢查
             if (xDataModel == null)
