@@ -113,6 +113,7 @@ namespace ShareTable.Tests
             memos.Add(new tsbMemo { tsbYear = 113, tsbMemoNo = 1, tsbType = "A", tsbAliasNo = "註009" });
             memos.Add(new tsbMemo { tsbYear = 113, tsbMemoNo = 2, tsbType = "A", tsbAliasNo = "註012" });
             memos.Add(new tsbMemo { tsbYear = 113, tsbMemoNo = 3, tsbType = "B", tsbAliasNo = "註030" });
+            memos.Add(new tsbMemo { tsbYear = 113, tsbMemoNo = 4, tsbType = "B", tsbAliasNo = "註012" });
             var causes = new tsbUnfinishCauseDAO();
             causes.Add(new tsbUnfinishCause { tsbYear = 113, tsbUfCauseNo = 1, tsbType = "A" });
             causes.Add(new tsbUnfinishCause { tsbYear = 113, tsbUfCauseNo = 2, tsbType = "B" });
@@ -122,8 +123,9 @@ namespace ShareTable.Tests
             memos = new tsbMemoDAO();
             Assert.Equal("013", memos.getNewAliasNo(113, "A"));
             Assert.Equal(2, memos.getListCount(113, "A"));
-            Assert.Equal(3, memos.getData(113, "註030", "A").tsbMemoNo);
-            Assert.Null(memos.getData(113, 4));
+            Assert.Equal(4, memos.getData(113, "註012", "B").tsbMemoNo);
+            Assert.Null(memos.getData(113, "註030", "A"));
+            Assert.Null(memos.getData(113, 5));
             causes = new tsbUnfinishCauseDAO();
             Assert.Equal(1, causes.getListCount(113, "B"));
             Assert.Equal("B", causes.getData(113, 2).tsbType);

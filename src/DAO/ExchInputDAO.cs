@@ -223,8 +223,9 @@ namespace ShareTable.DAO
             // tsbExchNo yet, so running it again touches only rows still unfilled. For each row,
             // one accounting record matched on F_AbatedMainNo/F_AbatedDetailNo with
             // F_AbatedVouKind=1 and F_VouKind=3 supplies the pass number and the make and pass
-            // dates. The update is keyed on FK_VisaNo and FK_DetailNo alone, not on the year. The
-            // payment pass keeps only tsbCash > 0, the same rule the list query uses.
+            // dates; the four @F_ variables are set to NULL first, so a row with no match stays
+            // unfilled. The update is keyed on FK_VisaNo and FK_DetailNo alone, not on the year.
+            // The payment pass keeps only tsbCash > 0, the same rule the list query uses.
             String sqlproc = @"
 --預撥--------------------------
 DECLARE 
@@ -262,6 +263,7 @@ WHILE @@FETCH_STATUS = 0
 BEGIN
 	print '@@FETCH_STATUS='+convert(varchar,@@FETCH_STATUS)
 
+	select @F_MakeDate_Pre=NULL, @F_MakeNo_Pre=NULL, @F_PassDate_Pre=NULL, @F_PassNo_Pre=NULL
 	select top 1 
 	@F_MakeDate_Pre=F_MakeDate, @F_MakeNo_Pre=F_MakeNo, @F_PassDate_Pre=F_PassDate, @F_PassNo_Pre=F_PassNo 
 	from {@Acc_01}.dbo.y{@tmpYear}_AccExch
@@ -323,6 +325,7 @@ WHILE @@FETCH_STATUS = 0
 BEGIN
 	print '@@FETCH_STATUS='+convert(varchar,@@FETCH_STATUS)
 
+	select @F_MakeDate_Pay=NULL, @F_MakeNo_Pay=NULL, @F_PassDate_Pay=NULL, @F_PassNo_Pay=NULL
 	select top 1 
 	@F_MakeDate_Pay=F_MakeDate, @F_MakeNo_Pay=F_MakeNo, @F_PassDate_Pay=F_PassDate, @F_PassNo_Pay=F_PassNo 
 	from {@Acc_01}.dbo.y{@tmpYear}_AccExch
@@ -382,6 +385,7 @@ WHILE @@FETCH_STATUS = 0
 BEGIN
 	print '@@FETCH_STATUS='+convert(varchar,@@FETCH_STATUS)
 
+	select @F_MakeDate_Est=NULL, @F_MakeNo_Est=NULL, @F_PassDate_Est=NULL, @F_PassNo_Est=NULL
 	select top 1 
 	@F_MakeDate_Est=F_MakeDate, @F_MakeNo_Est=F_MakeNo, @F_PassDate_Est=F_PassDate, @F_PassNo_Est=F_PassNo 
 	from {@Acc_01}.dbo.y{@tmpYear}_AccExch

@@ -383,6 +383,10 @@ AND   A.acmYear=@acmYear
             public Nullable<int> FK_DetailNo { get; set; }
             public Nullable<int> FK_VisaNo { get; set; }
             public Nullable<decimal> acvBgtKindMoney { get; set; }
+            public Nullable<System.DateTime> acvWExchMakeDate { get; set; }
+            public Nullable<System.DateTime> acvWExchPassDate { get; set; }
+            public Nullable<System.DateTime> acvWExchMakeDate1 { get; set; }
+            public Nullable<System.DateTime> acvWExchPassDate1 { get; set; }
         }
         #endregion
     }

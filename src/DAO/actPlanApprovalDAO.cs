@@ -151,8 +151,11 @@ namespace ShareTable.DAO
             String strTmp = "";
 
             List<SqlParameter> P = new List<SqlParameter>();
+            strTmp += " acmYear=@acmYear";
+            P.Add(new SqlParameter() { ParameterName = "acmYear", Value = defYear });
             if (0 < plnTrlAppCode)
             {
+                if (!string.IsNullOrEmpty(strTmp)) strTmp += " AND";
                 strTmp += " plnTrlAppCode=@plnTrlAppCode";
                 P.Add(new SqlParameter() { ParameterName = "plnTrlAppCode", Value = plnTrlAppCode });
             }
@@ -171,13 +174,14 @@ namespace ShareTable.DAO
 
             //totalCount
             string strCountSQL = @"SELECT COUNT(1) AS count FROM (" + strTmpSQL + ") A";
-            totalCount = _model.ExecuteStoreQuery<int>(strCountSQL).FirstOrDefault();
+            // A SqlParameter belongs to one command only, so the count gets its own copies.
+            totalCount = _model.ExecuteStoreQuery<int>(strCountSQL, P.Select(p => new SqlParameter(p.ParameterName, p.Value)).ToArray()).FirstOrDefault();
 
             List<object> FullList = null;
 
             // Paging orders by acmYear and then plnTrlAppCode, so the page boundaries follow the
             // table key.
-            FullList = this.ExecQuery<actPlanApprovalView>(GetPageSql(strTmpSQL, pPageIndex, pPageSize, @"acmYear, plnTrlAppCode"), null).ToList<object>();
+            FullList = this.ExecQuery<actPlanApprovalView>(GetPageSql(strTmpSQL, pPageIndex, pPageSize, @"acmYear, plnTrlAppCode"), P.ToArray()).ToList<object>();
 
             return FullList;
         }

@@ -30,11 +30,11 @@ namespace ShareTable.DAO
         }
 
         /// <summary>
-        /// Matches on year and alias number only.
+        /// Matches on year, alias number and type.
         /// </summary>
         public tsbMemo getData(Int16 tsbYear, String tsbAliasNo,String tsbType)
         {
-            var q = _model.tsbMemo.Where(d => d.tsbYear == tsbYear && d.tsbAliasNo == tsbAliasNo ).FirstOrDefault();
+            var q = _model.tsbMemo.Where(d => d.tsbYear == tsbYear && d.tsbAliasNo == tsbAliasNo && d.tsbType == tsbType).FirstOrDefault();
             return q;
         }
 

@@ -68,8 +68,8 @@ namespace ShareFunc
             var LogAryFile = ConfigurationManager.AppSettings["SQLLogFile"];
             var strFilePath = LogAryFile;
             // Under ASP.NET the configured path is resolved relative to the site. Outside a
-            // request, the raw setting is used as given.
-            if (HttpContext.Current != null)
+            // request, the raw setting is used as given. With no setting there is no log.
+            if (HttpContext.Current != null && !String.IsNullOrEmpty(LogAryFile))
             {
                 strFilePath = HttpContext.Current.Server.MapPath(LogAryFile);
             }
