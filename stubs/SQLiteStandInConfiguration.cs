@@ -29,7 +29,22 @@ namespace ShareTable.Stubs
             if (!_set)
             {
                 DbConfiguration.SetConfiguration(new SQLiteStandInConfiguration());
+                SQLiteFunction.RegisterFunction(typeof(CharIndex));
                 _set = true;
+            }
+        }
+
+        // EF turns string.Contains into CHARINDEX(pattern, text) > 0. SQLite.Interop's own
+        // CHARINDEX compares only the first byte of each UTF-8 character, so 開 would match 關;
+        // this one compares the text ordinal, as SQL Server finds it.
+        [SQLiteFunction(Name = "CHARINDEX", Arguments = 2, FuncType = FunctionType.Scalar)]
+        private class CharIndex : SQLiteFunction
+        {
+            public override object Invoke(object[] args)
+            {
+                if (args[0] is DBNull || args[1] is DBNull)
+                    return DBNull.Value;
+                return Convert.ToString(args[1]).IndexOf(Convert.ToString(args[0]), StringComparison.Ordinal) + 1;
             }
         }
 

@@ -94,6 +94,8 @@ namespace ShareTable.Tests
             Assert.Equal(3, dao.get_ListCount(null));
             Assert.Equal(2, dao.get_ListCount(new Dictionary<string, string> { { "tsbYear", "113" } }));
             Assert.Equal(1, dao.get_ListCount(new Dictionary<string, string> { { "tsbTrustSubsidyName", "關懷2" } }));
+            // 開 and 關 share their first UTF-8 byte: no row holds 開懷.
+            Assert.Equal(0, dao.get_ListCount(new Dictionary<string, string> { { "tsbTrustSubsidyName", "開懷" } }));
             Assert.NotNull(dao.get_Data(113, 2, 1, 1, 1));
             Assert.Null(dao.get_Data(113, 1, 1, 1, 1));
             Assert.NotNull(dao.getData(112, 1, 1, 1, 1));
