@@ -152,6 +152,8 @@ namespace ShareTable.Tests
             // A record that ends on the end date is kept.
             Assert.Single(dao.getList(113, "1", "2024/03/31", "2024/03/31", null, null, null, "0"));
             Assert.Empty(dao.getList(113, "1", "2024/04/01", "2024/04/30", null, null, null, "0"));
+            // An end date that does not read as a date leaves the date filter out.
+            Assert.Single(dao.getList(113, "1", "2024/04/01", "月底", null, null, null, "0"));
             Assert.Single(dao.getList(113, "1", null, null, null, "王", null, "0"));
         }
 

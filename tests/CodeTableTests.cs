@@ -91,6 +91,7 @@ namespace ShareTable.Tests
             Assert.Equal(new[] { "A1", "A2" }, departs.getList().Select(d => d.dptCode).OrderBy(c => c));
             Assert.Equal("教育部", departs.getData("A2").dptName);
             Assert.Equal("A3", departs.getCode("裁撤"));
+            Assert.Null(departs.getCode("外交部"));
             biz = new codDepBizDAO();
             Assert.Equal("A9", biz.getData2(113, "A1").dpzBizCode);
             Assert.Null(biz.getData2(112, "A1"));

@@ -74,12 +74,12 @@ namespace ShareTable.DAO
                     Result = Result.Where(x => x.plnPlanCode == tmpValue3);
             }
 
-            // The first grouping collapses grant rows to one row per year and expense account
-            // code. The budget is taken with Max, not Sum, because the SQL joins the same budget
-            // figure onto every grant row of that account. For example, three grants on an account
-            // with a budget of 500 would sum to 1500, but Max gives 500. All other amounts belong
-            // to each grant row and are summed.
-            Result = Result.GroupBy(d => new { d.tsbYear, d.列支科目代碼 }).Select(tmp => new GBCWindowView
+            // The first grouping collapses grant rows to one row per year, plan and expense
+            // account code. The budget is taken with Max, not Sum, because the SQL joins the same
+            // budget figure of that plan and account onto every grant row of it. For example, three
+            // grants on an account with a budget of 500 would sum to 1500, but Max gives 500. All
+            // other amounts belong to each grant row and are summed.
+            Result = Result.GroupBy(d => new { d.tsbYear, d.plnPlanCode, d.列支科目代碼 }).Select(tmp => new GBCWindowView
             {
                 tsbYear = tmp.Key.tsbYear,
                 列支科目代碼 = tmp.Key.列支科目代碼,

@@ -35,9 +35,9 @@ namespace ShareTable.DAO
             if (acpTrlKind == "1") query = query.Where(x => x.acpTrlKind == "1" || x.acpTrlKind == "3"); //預估或轉正
             else query = query.Where(x => x.acpTrlKind == "2");
 
-            // The date filter applies only when both dates are given. One date on its own is
-            // ignored.
-            if (!String.IsNullOrWhiteSpace(acpTrlSDate) && !String.IsNullOrWhiteSpace(acpTrlEDate))
+            // The date filter applies only when both dates are given and read as dates. One date
+            // on its own is ignored.
+            if (DBConver.ToDate(acpTrlSDate) != null && DBConver.ToDate(acpTrlEDate) != null)
             {//補出差日期 因為sqlserver 做between 不包含當月底那一天，故加一天。
                 DateTime? sdate = DBConver.ToDate(acpTrlSDate);
                 DateTime? edate = DBConver.ToDate(acpTrlEDate);

@@ -309,11 +309,13 @@ AND   ISNULL(P.acpAutoPrePayFlag,0) ='1'
 AND   A.acmYear=@acmYear
 
 ) as D
+order by DataType, acmNo, acpPayYear, acpPayNo, acpPayNo1, acvNo, acmNo1, acvNo1, acmNo2, acvNo2, acvSubNo, acvSubNo1
 
 ";
             //處理【DataReader 是在容器內不屬於 Container 可使用的狀態。】
             var result = this.ExecQuery<actPayVisa1View>(strSql, pars).ToList();
-            // Paging happens in memory after the whole year is loaded. For example, index 2 and
+            // The rows come in key order, so every call pages the same way. Paging happens in
+            // memory after the whole year is loaded. For example, index 2 and
             // size 20 skip 40 rows and return rows 41 to 60. A size of 0 returns an empty result,
             // while a negative index or size returns null instead of a list.
             if ((-1 < pPageIndex) && (-1 < pPageSize))

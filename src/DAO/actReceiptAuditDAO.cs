@@ -636,6 +636,8 @@ ORDER BY acmWordNum DESC
                 // 動支金額
                 AcmMoney = x.acmMoney
             }).FirstOrDefault();
+            // No header row for this plan number: there is nothing to show.
+            if (result == null) return null;
 
 
             // Audit header amounts are loaded only for an existing audit round; a zero or negative
@@ -663,27 +665,31 @@ and acpPayNo=@acpPayNo  ";
                 // row's acpMoney, or zero when no row matched.
                 var list_actPay = ExecQuery<actPay>(SQLStr, parms).ToList();
 
-                // 報支備註
-                result.acmMemo = list_actPay.FirstOrDefault().acpMemo;
+                // With no payment row the header fields keep the plan's values.
+                if (list_actPay.Count > 0)
+                {
+                    // 報支備註
+                    result.acmMemo = list_actPay.FirstOrDefault().acpMemo;
 
-                // 來源報支明細摘要
-                result.acmSubMemo = list_actPay.FirstOrDefault().acpSubMemo;
+                    // 來源報支明細摘要
+                    result.acmSubMemo = list_actPay.FirstOrDefault().acpSubMemo;
 
-                // 報支年度
-                result.acpPayYear = list_actPay.FirstOrDefault().acpPayYear;
+                    // 報支年度
+                    result.acpPayYear = list_actPay.FirstOrDefault().acpPayYear;
 
-                // 報支單號
-                result.acpPayNo = list_actPay.FirstOrDefault().acpPayNo;
+                    // 報支單號
+                    result.acpPayNo = list_actPay.FirstOrDefault().acpPayNo;
 
-                // 請撥款人
-                result.PayName = list_actPay.FirstOrDefault().acpPayName;
+                    // 請撥款人
+                    result.PayName = list_actPay.FirstOrDefault().acpPayName;
 
-                //// 異動日期
-                result.AcpMarkDate = list_actPay.FirstOrDefault().acpMarkDate;
+                    //// 異動日期
+                    result.AcpMarkDate = list_actPay.FirstOrDefault().acpMarkDate;
 
 
-                //// 異動人代號
-                result.AcpMarkUserNo = list_actPay.FirstOrDefault().acpMarkUserNo;
+                    //// 異動人代號
+                    result.AcpMarkUserNo = list_actPay.FirstOrDefault().acpMarkUserNo;
+                }
 
                 //total money
                 result.AcpMoneyALL = list_actPay.Sum(x => x.acpMoney);
@@ -1448,10 +1454,10 @@ and p.acpIsAudit=1 ";
 
             var SQLStr = getSQL_MFVData();
 
-            // FirstOrDefault gives null when no plan row matches, and the field reads below need a
-            // row.
+            // FirstOrDefault gives null when no plan row matches; then there is no default header.
             var all_data = ExecQuery<Modify_actReceiptAudit_FVData>(SQLStr, parms).AsQueryable();
             var data =all_data.Where(s => (s.AcmNo == tmpacmNo) && (s.acmYear == tmpacmYear)).FirstOrDefault();
+            if (data == null) return null;
             var result = new actPay();
 
 

@@ -234,8 +234,9 @@ And
 
             // The whole year's joined result is loaded into memory before paging, so every call
             // reads all matching rows regardless of page size. The columns come back as acmWordNum
-            // plus V.*, so they are mapped onto actMixVisaView by name.
-            var query = this.ExecQuery<actMixVisaView>(strSQL, ps).ToList();
+            // plus V.*, so they are mapped onto actMixVisaView by name, and are put in key order so
+            // that every call pages the same way.
+            var query = this.ExecQuery<actMixVisaView>(strSQL, ps).OrderBy(x => x.acmNo).ThenBy(x => x.acvNo).ToList();
 
             // Paging happens only when both index and size are zero or more; a negative value in
             // either returns null rather than an empty sequence. Index is zero-based: index 2 with

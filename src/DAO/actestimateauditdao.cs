@@ -626,6 +626,8 @@ TotalMoneyUnPaid >0
                 AcpMarkDate=DateTime.Now,        
                 acvMoney = x.acvMoney
             }).FirstOrDefault();
+            // No list row for this voucher line: there is nothing to show.
+            if (defData == null) return null;
 
 
             // A positive payment number means an audit payment already exists. Its header memo,
@@ -650,19 +652,23 @@ and acpPayNo=@acpPayNo  ";
 
                 List<actPay> actPayData = ExecQuery<actPay>(iSQLDao, SqParmDao).ToList();
 
-                // Each field is read from the first returned row.
-                defData.acmMemo = actPayData.FirstOrDefault().acpMemo;
-                defData.acmSubMemo = actPayData.FirstOrDefault().acpSubMemo;
-                defData.acpPayYear = actPayData.FirstOrDefault().acpPayYear;
-                defData.acpPayNo = actPayData.FirstOrDefault().acpPayNo;
-                defData.PayName = actPayData.FirstOrDefault().acpPayName;
-                defData.AcpMarkDate = actPayData.FirstOrDefault().acpMarkDate;
-                defData.AcpMarkUserNo = actPayData.FirstOrDefault().acpMarkUserNo;
+                // Each field is read from the first returned row; with no row the voucher
+                // defaults stay.
+                if (actPayData.Count > 0)
+                {
+                    defData.acmMemo = actPayData.FirstOrDefault().acpMemo;
+                    defData.acmSubMemo = actPayData.FirstOrDefault().acpSubMemo;
+                    defData.acpPayYear = actPayData.FirstOrDefault().acpPayYear;
+                    defData.acpPayNo = actPayData.FirstOrDefault().acpPayNo;
+                    defData.PayName = actPayData.FirstOrDefault().acpPayName;
+                    defData.AcpMarkDate = actPayData.FirstOrDefault().acpMarkDate;
+                    defData.AcpMarkUserNo = actPayData.FirstOrDefault().acpMarkUserNo;
+                }
                 defData.AcpMoneyALL = actPayData.Sum(x => x.acpMoney);
             }
 
-            // AcpMoneyALL is set to 0 here on every path, so callers always receive 0 for it.
-            defData.AcpMoneyALL = 0;
+            // Without an audit payment the total is 0.
+            defData.AcpMoneyALL = defData.AcpMoneyALL ?? 0;
             return defData;
         }
 
@@ -750,6 +756,7 @@ select * from actPayVisa pv
       on    p.acmYear =pv.acmYear  
      and   ISNULL (pv.acmNoPrv,pv.acmno)=p.acmNo 
      and   p.acpPayYear=pv.acpPayYear  
+     and   p.acpPayNo=pv.acpPayNo
 
 where  1=1
 and pv.acmYear =@acmYear
@@ -809,8 +816,10 @@ and p.acpIsAudit=1 ";
 
             var tmpDataDao1 = ExecQuery<Modify_actEstimateAudit_FVData>(iSQLDao, SqParmDao).AsQueryable();
             // The first row for the voucher is used. The level keys are not narrowed, so acmNo1
-            // comes from whichever row is first in the query order.
+            // comes from whichever row is first in the query order. With no row there is no
+            // default header.
             var tmpDataDao2 = tmpDataDao1.Where(s => s.AcmNo == tmpacmNo && s.acmYear == tmpacmYear).FirstOrDefault();
+            if (tmpDataDao2 == null) return null;
 
 
 

@@ -69,9 +69,8 @@ namespace ShareTable.DAO
                          where d.dptName == dptName
                          select d).FirstOrDefault();
 
-            // When no department has this name, query is null and this line throws
-            // NullReferenceException; callers must pass an existing name or catch it.
-            return query.dptCode;
+            // When no department has this name, the code is null.
+            return query?.dptCode;
         }
         #endregion
 

@@ -64,9 +64,9 @@ namespace ShareTable.DAO
         {
             // First replaces the argument with its level-2 ancestor, meaning the active level-2
             // code that the argument starts with. For example, "510102" with level-2 code "51"
-            // becomes "51".
+            // becomes "51". A code with no such ancestor, such as a level-1 code, is kept.
             oulOutlayCode = _model.codOutlayCode.Where(d => d.codCodeVer == codCodeVer && (d.oulStopFlag != null ? d.oulStopFlag == "0" : true) && oulOutlayCode.StartsWith(d.oulOutlayCode) && d.oulLevel == 2
-                ).Select(d => d.oulOutlayCode).FirstOrDefault();
+                ).Select(d => d.oulOutlayCode).FirstOrDefault() ?? oulOutlayCode;
             // Lists every active code under that level-2 ancestor, so sibling branches of the
             // given code are included.
             var q = _model.codOutlayCode.Where(d => d.codCodeVer == codCodeVer && (d.oulStopFlag != null ? d.oulStopFlag == "0" : true) && d.oulOutlayCode.StartsWith(oulOutlayCode)

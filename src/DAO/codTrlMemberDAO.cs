@@ -96,12 +96,11 @@ namespace ShareTable.DAO
         /// </summary>
         public void Del(List<codTrlMember> models)
         {
-            // Each item is reloaded by key; if a row is missing, getData returns null and
-            // DeleteObject throws.
+            // Each item is reloaded by key; a row that is already gone is skipped.
             foreach (codTrlMember model in models)
             {
                 codTrlMember data = this.getData(model.acmYear, model.ctmNo, model.plnTrlAppCode);
-                _model.codTrlMember.DeleteObject(data);
+                if (data != null) _model.codTrlMember.DeleteObject(data);
             }
 
         }
