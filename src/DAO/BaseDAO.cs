@@ -4,9 +4,6 @@ using System.IO;
 using System.Linq;
 using System.Text;
 using System.Web;
-using System.Runtime.CompilerServices;
-
-using Microsoft.CSharp.RuntimeBinder;
 
 using DBModel;
 

@@ -31,7 +31,7 @@ namespace ShareTable.DAO
         public List<Z_TrlDataMain> getList(short acpTrlYear, string acpTrlKind, string acpTrlSDate, string acpTrlEDate, 
             string acpTrlEmpCode, string acpTrlEmpName, string acpTrlDepName, string FinalFlag)
         {
-            var query = trlModel.Z_TrlDataMain.Where(d => (int?)d.acpTrlYear == acpTrlYear);
+            var query = trlModel.Z_TrlDataMain.Where(d => d.acpTrlYear == acpTrlYear);
             if (acpTrlKind == "1") query = query.Where(x => x.acpTrlKind == "1" || x.acpTrlKind == "3"); //預估或轉正
             else query = query.Where(x => x.acpTrlKind == "2");
 

@@ -233,7 +233,6 @@ ORDER BY acmWordNum DESC
             var tmpacmYear = Convert.ToInt16(SearchValue["tsbYear"]);
             var acmWordNum = SearchValue["acmWordNum"].ToString();
             var acmMemo = SearchValue["acmMemo"].ToString();
-            var acmKidNumOption_ = acmKidNumOption;
 
      
             SqlParameter[] parms = new SqlParameter[]
@@ -241,12 +240,12 @@ ORDER BY acmWordNum DESC
                 new SqlParameter() { ParameterName = "acmYear", Value = tmpacmYear },
                 new SqlParameter() { ParameterName = "acmWordNum", Value = acmWordNum },
                 new SqlParameter() { ParameterName = "acmMemo", Value = acmMemo },
-                new SqlParameter() { ParameterName = "acmKidNumOption", Value = acmKidNumOption_ }
+                new SqlParameter() { ParameterName = "acmKidNumOption", Value = acmKidNumOption }
             };
 
      
 
-            string SQLStr = getSQL_DGVData(acmKidNumOption_);
+            string SQLStr = getSQL_DGVData(acmKidNumOption);
             var all_data = ExecQuery<Default_actReceiptAudit_GVData>(SQLStr, parms).ToList();
             // Select is lazy; the mapping runs when the caller enumerates the page, over the list
             // already loaded.
