@@ -722,7 +722,7 @@ and acpPayNo=@acpPayNo  ";
                         // year:acmNo:acvNo:acmNo1:acvNo1:acmNo2:acvNo2:acmNoPrv:payYear:payNo:subNo.
                         // For example, "105:12:1:0:0:0:0:12:0:0:0". Code that splits this key
                         // depends on that order.
-                        acvHasPaidData.KeyArray = x.acmYear.ToString().ToString() + ":" + x.acmNo.ToString().ToString() + ":" + x.acvNo.ToString() + ":" + x.acmNo1.ToString() + ":" + x.acvNo1.ToString() + ":" + x.acmNo2.ToString() + ":" + x.acvNo2.ToString() + ":" + x.acmNoPrv.ToString() + ":" + x.acpPayYear.ToString() + ":" + x.acpPayNo + ":" + x.acvSubNo.ToString();
+                        acvHasPaidData.KeyArray = x.acmYear.ToString() + ":" + x.acmNo.ToString() + ":" + x.acvNo.ToString() + ":" + x.acmNo1.ToString() + ":" + x.acvNo1.ToString() + ":" + x.acmNo2.ToString() + ":" + x.acvNo2.ToString() + ":" + x.acmNoPrv.ToString() + ":" + x.acpPayYear.ToString() + ":" + x.acpPayNo + ":" + x.acvSubNo.ToString();
                         acvHasPaidData.acvBgtYear = DBConver.ToShort(x.acvBgtYear);
                         acvHasPaidData.acvBgtMonth = x.acvBgtMonth;
                         acvHasPaidData.AccKindName = x.AccKindName;
@@ -739,7 +739,7 @@ and acpPayNo=@acpPayNo  ";
                         acvHasPaidData.acvPrePayFlag = x.acvPrePayFlag;
                         // Flag "1" shows as 轉正. Any other value, including null, shows as an empty
                         // string.
-                        acvHasPaidData.acvPrePayFlagName = (x.acvPrePayFlag ?? "").ToString().Equals("1") ? "轉正" : "";
+                        acvHasPaidData.acvPrePayFlagName = (x.acvPrePayFlag ?? "").Equals("1") ? "轉正" : "";
 
                         return acvHasPaidData;
 
@@ -794,7 +794,7 @@ and p.acpIsAudit=1 ";
                         chosenRow.ReceiptAuditMoney = tmpinfo.acvAdjustMoney;
                         // Same eleven-field layout as KeyArray, but built from the saved payment
                         // line, so it carries the real pay year, pay number and sub number.
-                        chosenRow.KeyArrayEdit = tmpinfo.acmYear.ToString().ToString() + ":" + tmpinfo.acmNo.ToString().ToString() + ":" + tmpinfo.acvNo.ToString() + ":" + tmpinfo.acmNo1.ToString() + ":" + tmpinfo.acvNo1.ToString() + ":" + tmpinfo.acmNo2.ToString() + ":" + tmpinfo.acvNo2.ToString() + ":" + tmpinfo.acmNoPrv.ToString() + ":" + tmpinfo.acpPayYear.ToString() + ":" + tmpinfo.acpPayNo + ":" + tmpinfo.acvSubNo.ToString();
+                        chosenRow.KeyArrayEdit = tmpinfo.acmYear.ToString() + ":" + tmpinfo.acmNo.ToString() + ":" + tmpinfo.acvNo.ToString() + ":" + tmpinfo.acmNo1.ToString() + ":" + tmpinfo.acvNo1.ToString() + ":" + tmpinfo.acmNo2.ToString() + ":" + tmpinfo.acvNo2.ToString() + ":" + tmpinfo.acmNoPrv.ToString() + ":" + tmpinfo.acpPayYear.ToString() + ":" + tmpinfo.acpPayNo + ":" + tmpinfo.acvSubNo.ToString();
                     }
                 }
             }

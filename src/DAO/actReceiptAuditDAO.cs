@@ -1271,8 +1271,8 @@ And DS.acmNoPrv=@acmNoPrv    -----------------------------參數
                 // 分攤單號
                 acvSubNo = x.acvSubNo,
 
-                KeyArray =    x.acmYear.ToString().ToString() + ":"  +
-                                x.acmNo.ToString().ToString() + ":"  +
+                KeyArray =    x.acmYear.ToString() + ":"  +
+                                x.acmNo.ToString() + ":"  +
                                 x.acvNo.ToString() + ":"  +
                                 x.acmNo1.ToString() + ":"  +
                                 x.acvNo1.ToString() + ":"  +
@@ -1298,7 +1298,7 @@ And DS.acmNoPrv=@acmNoPrv    -----------------------------參數
                 VisaMoneyLeft= x.VisaMoneyLeft,
                 ReceiptAuditMoney = 0,
                 acvPrePayFlag = x.acvPrePayFlag,
-                acvPrePayFlagName = ((x.acvPrePayFlag ?? "").ToString().Equals("1") ? "轉正" : "實支"),
+                acvPrePayFlagName = ((x.acvPrePayFlag ?? "").Equals("1") ? "轉正" : "實支"),
 
 
 
@@ -1347,8 +1347,8 @@ and p.acpIsAudit=1 ";
                     {
                         findinfo.ReceiptAuditMoney = tmpinfo.acvMoney * FirstSign;
                         findinfo.KeyArrayEdit =
-                                          tmpinfo.acmYear.ToString().ToString() + ":" +
-                                          tmpinfo.acmNo.ToString().ToString() + ":" +
+                                          tmpinfo.acmYear.ToString() + ":" +
+                                          tmpinfo.acmNo.ToString() + ":" +
                                           tmpinfo.acvNo.ToString() + ":" +
                                           tmpinfo.acmNo1.ToString() + ":" +
                                           tmpinfo.acvNo1.ToString() + ":" +
@@ -1408,8 +1408,8 @@ and p.acpIsAudit=1 ";
                         // the eleven of KeyArray, so a reader can tell converted-payment keys
                         // apart by their field count.
                         findinfo.KeyArrayEdit =
-                                          tmpinfo.acmYear.ToString().ToString() + ":" +
-                                          tmpinfo.acmNo.ToString().ToString() + ":" +
+                                          tmpinfo.acmYear.ToString() + ":" +
+                                          tmpinfo.acmNo.ToString() + ":" +
                                           tmpinfo.acvNo.ToString() + ":" +
                                           tmpinfo.acmNo1.ToString() + ":" +
                                           tmpinfo.acvNo1.ToString() + ":" +

@@ -49,7 +49,7 @@ namespace ShareTable.DAO
                 // taken.
                 var retView = aryMode.Where(x => x.Contains("mod")).FirstOrDefault();
                 if (!String.IsNullOrWhiteSpace(retView))
-                    strMode = retView.Split('=')[1].ToString();
+                    strMode = retView.Split('=')[1];
             }
             // An empty string means no mode was found or the user has no access.
             return strMode;
@@ -73,7 +73,7 @@ namespace ShareTable.DAO
                 // a longer key that comes earlier.
                 var retView = aryMode.Where(x => x.Contains(ParaName)).FirstOrDefault();
                 if (!String.IsNullOrWhiteSpace(retView))
-                    strMode = retView.Split('=')[1].ToString();
+                    strMode = retView.Split('=')[1];
             }
             // An empty string means the menu entry or the parameter was not found.
             return strMode;
